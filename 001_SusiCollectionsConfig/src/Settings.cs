@@ -1,0 +1,7 @@
+namespace Susi.Collections.Config
+{
+    public partial class Settings
+    {
+        private static Microsoft.Win32.RegistryKey Registry;
+    }
+}
