@@ -4,10 +4,7 @@ using Microsoft.Win32;
 
 using System.Windows.Forms;   // To get PowerStatus 
 using Susi.Ipc.Messaging;
-using Susi.Collections.API.Susi.CORE.CPU;
-using Susi.Collections.API.Susi.CORE.SYS;
-using Susi.Collections.API.Susi.CORE.DISPLAY;
-using Susi.Collections.API.Susi.CORE.STORAGE;
+using static Susi.Collections.API.Susi.CORE.CPU;
 
 namespace Susi.Collections.Config
 {
@@ -187,14 +184,14 @@ namespace Susi.Collections.Config
 
                 //To use Susi's parameters 
                 thaCPUSpeedDown = new THROTTLING_DUTY[lenaCPUSpeedDown];
-                thaCPUSpeedDown[0] = THROTTLING_DUTY.DTY_FULL;
-                thaCPUSpeedDown[1] = THROTTLING_DUTY.DTY_87_5;
-                thaCPUSpeedDown[2] = THROTTLING_DUTY.DTY_75_0;
-                thaCPUSpeedDown[3] = THROTTLING_DUTY.DTY_62_5;
-                thaCPUSpeedDown[4] = THROTTLING_DUTY.DTY_50_0;
-                thaCPUSpeedDown[5] = THROTTLING_DUTY.DTY_37_5;
-                thaCPUSpeedDown[6] = THROTTLING_DUTY.DTY_25_0;
-                thaCPUSpeedDown[7] = THROTTLING_DUTY.DTY_12_5;
+                thaCPUSpeedDown[0] = THROTTLING_DUTY.TFULL;
+                thaCPUSpeedDown[1] = THROTTLING_DUTY.T875;
+                thaCPUSpeedDown[2] = THROTTLING_DUTY.T750;
+                thaCPUSpeedDown[3] = THROTTLING_DUTY.T625;
+                thaCPUSpeedDown[4] = THROTTLING_DUTY.T500;
+                thaCPUSpeedDown[5] = THROTTLING_DUTY.T375;
+                thaCPUSpeedDown[6] = THROTTLING_DUTY.T250;
+                thaCPUSpeedDown[7] = THROTTLING_DUTY.T125;
                 #endregion
 
 
