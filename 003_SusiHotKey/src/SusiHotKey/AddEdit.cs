@@ -44,12 +44,12 @@ namespace SusiHotKey
             this.InitializeComponent();
             // The key type list is built only from enabled scan types. The combo box starts
             // disabled and is enabled only if one is added.
-            if ((HotKey.HotkeyType & HotKey.HotkeyScanEnum.KBC) > 0)
+            if ((HotKey.HotkeyType & HotKey.EHK_TYPE.EKB_HK) > 0)
             {
                 comboBoxKeyType.Items.Add("KBC");
                 comboBoxKeyType.Enabled = true;
             }
-            if ((HotKey.HotkeyType & HotKey.HotkeyScanEnum.DIO) > 0)
+            if ((HotKey.HotkeyType & HotKey.EHK_TYPE.EGPIO_HK) > 0)
             {
                 comboBoxKeyType.Items.Add("DIO");
                 comboBoxKeyType.Enabled = true;

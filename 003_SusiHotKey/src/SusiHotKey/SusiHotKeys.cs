@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 using Susi.Ipc.Messaging;
 
-using Susi.Collections.Config.Settings.HotkeyManager;
+using static Susi.Collections.Config.Settings.HotkeyManager;
 
 
 using System.Security.Principal; 
@@ -70,7 +70,7 @@ namespace SusiHotKey
                 {
                     // DIO is a flag bit in HotkeyType, so any nonzero result means DIO hotkeys are
                     // configured.
-                    if ((HotKey.HotkeyType & HotKey.Type.DIO) > 0)
+                    if ((HotKey.HotkeyType & HotKey.EHK_TYPE.EGPIO_HK) > 0)
                     {
                         try
                         {
@@ -115,7 +115,7 @@ namespace SusiHotKey
             // and hotkey messages for that handle arrive in WndProc below.
             Susi.Utility.Lib.HotKey.Initialize(this.Handle, false);
 
-            if ((HotKey.HotkeyType & HotKey.Type.DIO) > 0)
+            if ((HotKey.HotkeyType & HotKey.EHK_TYPE.EGPIO_HK) > 0)
             {
                 if (Susi.Utility.Lib.HotKey.gpioHK != null)
                     Susi.Utility.Lib.HotKey.gpioHK.Check();
@@ -168,7 +168,7 @@ namespace SusiHotKey
             {
                 foreach (Hotkey hotkey in Susi.Utility.Lib.HotKey.HotKeys)
                 {
-                    if(hotkey.HKType == HotKeyType.PCKey.HotKey)
+                    if(hotkey.HKType == TYPE_HK.KBC)
                         if (m.WParam.ToInt32() == hotkey.ID)
                         {
                             Susi.Utility.Lib.HotKey.Run(hotkey.Path, hotkey.Arg, hotkey.Style);
@@ -215,11 +215,12 @@ namespace SusiHotKey
 
         private void ExitMenu_Click(object sender, EventArgs e)
 		{
-            // Closing the forms raises FormClosed, which runs UnInitialize.
+            // Closing the forms raises FormClosing, which runs UnInitialize (Mono raises no
+            // FormClosed on Application.Exit).
             Application.Exit();			
 		}
 
-        private void SusiHotKeys_FormClosed(object sender, FormClosedEventArgs e)
+        private void SusiHotKeys_FormClosed(object sender, FormClosingEventArgs e)
         {
             UnInitialize();
         }
@@ -322,7 +323,7 @@ namespace SusiHotKey
             this.ShowInTaskbar = false;
             this.Text = "SusiHotKey Tray";
             this.Load += new System.EventHandler(this.SusiHotKeys_Load);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SusiHotKeys_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SusiHotKeys_FormClosed);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SusiHotKeys_KeyDown);
             this.TrayMenu.ResumeLayout(false);
             this.ResumeLayout(false);

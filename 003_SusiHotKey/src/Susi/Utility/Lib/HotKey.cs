@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using Microsoft.Win32;
 using Susi.Collections.API;
-using Susi.Collections.Config.Settings;
+using static Susi.Collections.Config.Settings;
 using SusiHotKey;
 
 namespace Susi.Utility.Lib
