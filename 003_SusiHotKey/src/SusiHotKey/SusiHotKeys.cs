@@ -240,6 +240,9 @@ namespace SusiHotKey
 				{
 					components.Dispose();
 				}
+				// Mono's NotifyIcon does not join the container it is given, so the tray icon is
+				// disposed here; left to its finalizer it reaches X after the display has closed.
+				Tray.Dispose();
 			}
 			base.Dispose( disposing );
 		}
