@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Diagnostics;
 using System.Threading;
 using Susi.Ipc.Messaging;
@@ -14,7 +16,7 @@ namespace SusiTests
         static string Run(params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono",
-                "SusiConsoleMessenger.exe " + string.Join(" ", args));
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SusiConsoleMessenger.exe") + " " + string.Join(" ", args));
             start.UseShellExecute = false;
             start.RedirectStandardError = true;
             Process process = Process.Start(start);
