@@ -301,7 +301,7 @@ namespace Susi.Collections.Config
                                 break;
                             case 4:
                                 aModifier = Modifier.ControlKey | Modifier.AltKey;
-                                keyword = "Control + Alt  + "; ModifierNum = 4;
+                                keyword = "Control + Alt + "; ModifierNum = 4;
                                 break;
                             case 5:
                                 aModifier = Modifier.ControlKey | Modifier.ShiftKey;
@@ -313,7 +313,7 @@ namespace Susi.Collections.Config
                                 break;
                             case 7:
                                 aModifier = Modifier.ControlKey | Modifier.AltKey |Modifier.ShiftKey;
-                                keyword = "Control+ Alt + Shift + "; ModifierNum = 7;
+                                keyword = "Control + Alt + Shift + "; ModifierNum = 7;
                                 break;
                             case 8:
                                 aModifier = 0;
@@ -433,7 +433,7 @@ namespace Susi.Collections.Config
                                     break;
                                 case 4:
                                     aModifier = Modifier.ControlKey | Modifier.AltKey;
-                                    keyword = "Control + Alt  + ";
+                                    keyword = "Control + Alt + ";
                                     break;
                                 case 5:
                                     aModifier = Modifier.ControlKey | Modifier.ShiftKey;
@@ -445,7 +445,7 @@ namespace Susi.Collections.Config
                                     break;
                                 case 7:
                                     aModifier = Modifier.ControlKey | Modifier.AltKey | Modifier.ShiftKey;
-                                    keyword = "Control+ Alt + Shift + ";
+                                    keyword = "Control + Alt + Shift + ";
                                     break;
                                 case 8:
                                     aModifier = 0;

@@ -6,8 +6,9 @@
  * RegisterHotKey grabs the key combination on the root window of $DISPLAY, whatever the state of
  * Num Lock and Caps Lock; a thread of this library reads the presses and posts WM_HOTKEY
  * (wParam = id) to the registered window the way Mono's Windows Forms receives posted messages:
- * a ClientMessage of type _SWF_PostMessageAtom. Under Mono a window handle is an X window id, so
- * GetWindowRect and SetWindowPos read and move that X window.
+ * a ClientMessage of type _SWF_PostMessageAtom. Under Mono a window handle is an X window id:
+ * GetWindowRect reads that X window's place on the screen, and SetWindowPos moves its top-level
+ * window so that it stands at the given place.
  */
 #include <X11/Xlib.h>
 #include <X11/keysym.h>
@@ -243,31 +244,56 @@ int GetWindowRect(void *hWnd, RECT *rect)
     return ok;
 }
 
+/* The ancestor of a window that is a child of the root: the top-level window that moves. */
+static Window top_level(Window window)
+{
+    Window root, parent, *children;
+    unsigned int count;
+    while (XQueryTree(dpy, window, &root, &parent, &children, &count)) {
+        if (children)
+            XFree(children);
+        if (parent == root)
+            break;
+        window = parent;
+    }
+    return window;
+}
+
+/* X, Y, cx and cy are the screen position and the size that hWnd gets; its top-level window
+ * moves and resizes with it. */
 int SetWindowPos(void *hWnd, void *hWndInsertAfter, int X, int Y, int cx, int cy, unsigned int uFlags)
 {
     int ok = 0;
     pthread_mutex_lock(&lock);
     if (hWnd && open_display()) {
-        Window window = (Window)hWnd;
+        Window window = (Window)hWnd, top, root, child;
+        int x, y, top_x, top_y;
+        unsigned int width, height, top_width, top_height, border, depth;
         x_error = 0;
-        if (!(uFlags & SWP_NOMOVE) && !(uFlags & SWP_NOSIZE) && cx > 0 && cy > 0)
-            XMoveResizeWindow(dpy, window, X, Y, (unsigned int)cx, (unsigned int)cy);
-        else if (!(uFlags & SWP_NOMOVE))
-            XMoveWindow(dpy, window, X, Y);
-        else if (!(uFlags & SWP_NOSIZE) && cx > 0 && cy > 0)
-            XResizeWindow(dpy, window, (unsigned int)cx, (unsigned int)cy);
-        if (uFlags & SWP_HIDEWINDOW)
-            XUnmapWindow(dpy, window);
-        if (uFlags & SWP_SHOWWINDOW)
-            XMapWindow(dpy, window);
-        if (!(uFlags & SWP_NOZORDER)) {
-            if (hWndInsertAfter == HWND_BOTTOM)
-                XLowerWindow(dpy, window);
-            else
-                XRaiseWindow(dpy, window);
+        top = top_level(window);
+        if (!x_error && XGetGeometry(dpy, window, &root, &x, &y, &width, &height, &border, &depth)
+            && XTranslateCoordinates(dpy, window, root, 0, 0, &x, &y, &child)
+            && XGetGeometry(dpy, top, &root, &top_x, &top_y, &top_width, &top_height, &border, &depth)) {
+            if (!(uFlags & SWP_NOMOVE))
+                XMoveWindow(dpy, top, X - (x - top_x), Y - (y - top_y));
+            if (!(uFlags & SWP_NOSIZE) && cx > 0 && cy > 0) {
+                XResizeWindow(dpy, top, top_width - width + (unsigned int)cx, top_height - height + (unsigned int)cy);
+                if (top != window)
+                    XResizeWindow(dpy, window, (unsigned int)cx, (unsigned int)cy);
+            }
+            if (uFlags & SWP_HIDEWINDOW)
+                XUnmapWindow(dpy, top);
+            if (uFlags & SWP_SHOWWINDOW)
+                XMapWindow(dpy, top);
+            if (!(uFlags & SWP_NOZORDER)) {
+                if (hWndInsertAfter == HWND_BOTTOM)
+                    XLowerWindow(dpy, top);
+                else
+                    XRaiseWindow(dpy, top);
+            }
+            XSync(dpy, False);
+            ok = !x_error;
         }
-        XSync(dpy, False);
-        ok = !x_error;
     }
     pthread_mutex_unlock(&lock);
     return ok;

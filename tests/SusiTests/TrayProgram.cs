@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -28,7 +29,11 @@ namespace SusiTests
             }
             RegHKLM.Clear();
             RegHKLM.Initialize();
+            // UtilPath reads the install path once, so every test keeps the same one.
+            RegHKLM.SOFTWARE.Advantech.SUSIInstallPath = InstallPath;
         }
+
+        public static readonly string InstallPath = TempFolder();
 
         public static string TempFolder()
         {
@@ -128,11 +133,11 @@ namespace SusiTests
         }
 
         /// <summary>
-        /// Clicks a menu item found by the texts on the way to it.
+        /// The menu item found by the texts on the way to it.
         /// </summary>
-        public void Click(ToolStrip strip, params string[] texts)
+        public ToolStripMenuItem Item(ToolStrip strip, params string[] texts)
         {
-            Do(() =>
+            return Do(() =>
             {
                 ToolStripItemCollection items = strip.Items;
                 ToolStripMenuItem item = null;
@@ -141,8 +146,23 @@ namespace SusiTests
                     item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
                     items = item.DropDownItems;
                 }
-                item.PerformClick();
+                return item;
             });
+        }
+
+        public void Click(ToolStrip strip, params string[] texts)
+        {
+            ToolStripMenuItem item = Item(strip, texts);
+            Do(() => item.PerformClick());
+        }
+
+        /// <summary>
+        /// Clicks a menu item that opens a modal box or dialog, without waiting for it to close.
+        /// </summary>
+        public void ClickModal(ToolStrip strip, params string[] texts)
+        {
+            ToolStripMenuItem item = Item(strip, texts);
+            Form.BeginInvoke((Action)item.PerformClick);
         }
 
         /// <summary>
@@ -161,10 +181,40 @@ namespace SusiTests
             throw new TimeoutException("no " + typeName + " appeared");
         }
 
+        /// <summary>
+        /// Presses keys on the X display, as a user would.
+        /// </summary>
+        public static void Press(string keys)
+        {
+            Process.Start("xdotool", "key " + keys).WaitForExit();
+        }
+
+        /// <summary>
+        /// Clicks a control with the mouse, which gives it the keyboard.
+        /// </summary>
+        public void ClickOn(Control control)
+        {
+            System.Drawing.Point point = Do(() => control.PointToScreen(new System.Drawing.Point(control.Width / 2, control.Height / 2)));
+            Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
+            Thread.Sleep(300);
+        }
+
+        /// <summary>
+        /// Answers the message box that is open with the button of that text.
+        /// </summary>
+        public void Answer(string button)
+        {
+            Form box = WaitForForm("MessageBox");
+            Do(() => box.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick());
+        }
+
         public void Exit()
         {
             Do(() => Form.ExitMenu.PerformClick());
             Assert.True(ended.WaitOne(10000), "the tray program did not end");
+            // What the end of the program's process would release.
+            foreach (Susi.Collections.Config.Settings.HotkeyManager.Hotkey hotkey in HotKey.HotKeys)
+                Susi.Collections.Win32.User.UnregisterHotKey(HotKey.hwnd, hotkey.ID);
         }
 
         public void Dispose()

@@ -47,7 +47,7 @@ namespace SusiTests
             foreach (string field in new[] { "openFileDialog1", "saveFileDialog1" })
                 ((FileDialog)typeof(ShowHotkeys).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .GetValue(tray.Main)).InitialDirectory = Environment.CurrentDirectory;
-            tray.Form.BeginInvoke((Action)(() => tray.Main.SettingsMenu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == item).PerformClick()));
+            tray.ClickModal(tray.Main.MenuStrip2, "Settings", item);
             Form dialog = tray.WaitForForm("DialogForm");
             tray.Do(() => dialog.AcceptButton.PerformClick());
         }

@@ -80,6 +80,7 @@ namespace SusiHotKey
         /// </summary>
         public static string Memory;
         private ToolStripMenuItem selectedItemKeyToolStripMenuItem;
+        private ToolStripMenuItem allItemsToolStripMenuItem;
         private ToolStripMenuItem ForcibleShutdownToolStripMenuItem;
         private ToolStripMenuItem setBrightnessToolStripMenuItem;
 
@@ -130,6 +131,7 @@ namespace SusiHotKey
             this.EditMenu = new ToolStripMenuItem();
             this.DeleteMenu = new ToolStripMenuItem();
             this.selectedItemKeyToolStripMenuItem = new ToolStripMenuItem();
+            this.allItemsToolStripMenuItem = new ToolStripMenuItem();
             this.SettingsMenu = new ToolStripMenuItem();
             this.importToolStripMenuItem = new ToolStripMenuItem();
             this.exportToolStripMenuItem = new ToolStripMenuItem();
@@ -301,18 +303,22 @@ namespace SusiHotKey
             this.vGAOFFToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.vGAOFFToolStripMenuItem.Text = "Screen Off";
             this.vGAOFFToolStripMenuItem.Click += new EventHandler(this.vGAOFFToolStripMenuItem_Click);
+            this.brightnessUpToolStripMenuItem.Enabled = false;
             this.brightnessUpToolStripMenuItem.Name = "brightnessUpToolStripMenuItem";
             this.brightnessUpToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.brightnessUpToolStripMenuItem.Text = "Brightness Up";
             this.brightnessUpToolStripMenuItem.Click += new EventHandler(this.brightnessUpToolStripMenuItem_Click);
+            this.brightnessDownToolStripMenuItem.Enabled = false;
             this.brightnessDownToolStripMenuItem.Name = "brightnessDownToolStripMenuItem";
             this.brightnessDownToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.brightnessDownToolStripMenuItem.Text = "Brightness Down";
             this.brightnessDownToolStripMenuItem.Click += new EventHandler(this.brightnessDownToolStripMenuItem_Click);
+            this.brightness60ToolStripMenuItem.Enabled = false;
             this.brightness60ToolStripMenuItem.Name = "brightness60ToolStripMenuItem";
             this.brightness60ToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.brightness60ToolStripMenuItem.Text = "Brightness 60%";
             this.brightness60ToolStripMenuItem.Click += new EventHandler(this.brightness60ToolStripMenuItem_Click);
+            this.setBrightnessToolStripMenuItem.Enabled = false;
             this.setBrightnessToolStripMenuItem.Name = "setBrightnessToolStripMenuItem";
             this.setBrightnessToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.setBrightnessToolStripMenuItem.Text = "Set Brightness";
@@ -342,7 +348,7 @@ namespace SusiHotKey
             this.EditMenu.Text = "Edit";
             this.EditMenu.Click += new EventHandler(this.EditMenu_Click);
             ToolStripItemCollection collection7 = this.DeleteMenu.DropDownItems;
-            ToolStripItem[] itemArray8 = new ToolStripItem[] { this.selectedItemKeyToolStripMenuItem };
+            ToolStripItem[] itemArray8 = new ToolStripItem[] { this.selectedItemKeyToolStripMenuItem, this.allItemsToolStripMenuItem };
             collection7.AddRange(itemArray8);
             this.DeleteMenu.ForeColor = Color.Black;
             this.DeleteMenu.Name = "DeleteMenu";
@@ -353,6 +359,10 @@ namespace SusiHotKey
             this.selectedItemKeyToolStripMenuItem.Size = new Size(0x84, 0x16);
             this.selectedItemKeyToolStripMenuItem.Text = "Selected Item";
             this.selectedItemKeyToolStripMenuItem.Click += new EventHandler(this.selectedItemKeyToolStripMenuItem_Click);
+            this.allItemsToolStripMenuItem.Name = "allItemsToolStripMenuItem";
+            this.allItemsToolStripMenuItem.Size = new Size(0x84, 0x16);
+            this.allItemsToolStripMenuItem.Text = "All Items";
+            this.allItemsToolStripMenuItem.Click += new EventHandler(this.allItemsToolStripMenuItem_Click);
             ToolStripItemCollection collection8 = this.SettingsMenu.DropDownItems;
             ToolStripItem[] itemArray9 = new ToolStripItem[] { this.importToolStripMenuItem, this.exportToolStripMenuItem, this.colAlignToolStripMenuItem, this.autoLaunchToolStripMenuItem };
             collection8.AddRange(itemArray9);
@@ -502,6 +512,7 @@ namespace SusiHotKey
             this.EditMenu.Image = Properties.Resources.btn_edit_16x16;
             this.DeleteMenu.Image = Properties.Resources.btn_delete_16x16;
             this.selectedItemKeyToolStripMenuItem.Image = Properties.Resources.btn_right_16x16;
+            this.allItemsToolStripMenuItem.Image = Properties.Resources.btn_right_16x16;
             this.SettingsMenu.Image = Properties.Resources.btn_settings_16x16;
             this.AboutMenu.Image = Properties.Resources.btn_about_16x16;
             this.CustomMenu.Image = Properties.Resources.btn_custom_16x16;
@@ -1107,9 +1118,9 @@ namespace SusiHotKey
                 // The order of these steps matters. Sub-item 6 holds the index into
                 // HotKey.HotKeys, and SelectedItems[0].Index is the Buffer index. Both are read
                 // from the selected row, so that row is removed from the list last. Removing it
-                // first would clear the selection these lines rely on.
-                HotKey.HotKeys[Convert.ToInt32(this.List.Items[this.List.SelectedItems[0].Index].SubItems[6].Text)].Delete();
-                HotKey.HotKeys.RemoveAt(Convert.ToInt32(this.List.Items[this.List.SelectedItems[0].Index].SubItems[6].Text));
+                // first would clear the selection these lines rely on. The hotkey stays in
+                // HotKeys, so the indices that the other rows hold stay valid.
+                HotKey.DeleteHotKey(Convert.ToInt32(this.List.Items[this.List.SelectedItems[0].Index].SubItems[6].Text));
                 HotKey.Buffer.RemoveAt(this.List.SelectedItems[0].Index);
                 this.List.Items[this.List.SelectedItems[0].Index].Remove();
                 this.LabelTotalKeys.Text = Convert.ToString(this.List.Items.Count);

@@ -228,12 +228,14 @@ namespace Susi.Utility.Lib
             else if (Keyx.Contains("OEMBACKSLASH"))
                 return 226;
             else if (Keyx.Contains("BROWSERBACK"))
-                return 116;
+                return 166;
             else if (Keyx.Contains("BACK"))
                 return 8;
             else if (Keyx.Contains("TAB"))
                 return 9;
-            else if (Keyx.Contains("CAPITAL") || Keyx.Contains("LINEFEED"))
+            else if (Keyx.Contains("CAPITAL"))
+                return 20;
+            else if (Keyx.Contains("LINEFEED"))
                 return 10;
             else if (Keyx.Contains("OEMCLEAR"))
                 return 254;
@@ -249,7 +251,7 @@ namespace Susi.Utility.Lib
                 return 250;
             else if (Keyx.Contains("CAPSLOCK"))
                 return 20;
-            else if (Keyx.Contains("MANGUELMODE") || Keyx.Contains("MANGUEMODE") || Keyx.Contains("KANAMODE"))
+            else if (Keyx.Contains("HANGUELMODE") || Keyx.Contains("HANGULMODE") || Keyx.Contains("KANAMODE"))
                 return 21;
             else if (Keyx.Contains("JUNJAMODE"))
                 return 23;
@@ -261,7 +263,7 @@ namespace Susi.Utility.Lib
                 return 27;
             else if (Keyx.Contains("IMECONVERT"))
                 return 28;
-            else if (Keyx.Contains("IENONCONVERT"))
+            else if (Keyx.Contains("IMENONCONVERT"))
                 return 29;
             else if (Keyx.Contains("IMEACCEPT") || Keyx.Contains("IMEACEEPT"))
                 return 30;
@@ -294,7 +296,7 @@ namespace Susi.Utility.Lib
             else if (Keyx.Contains("BROWSERHOME"))
                 return 172;
             else if (Keyx.Contains("HOME"))
-                return 39;
+                return 36;
             else if (Keyx.Contains("RIGHT"))
                 return 39;
             else if (Keyx.Contains("SELECTMEDIA"))
@@ -445,9 +447,9 @@ namespace Susi.Utility.Lib
                 return 178;
             else if (Keyx.Contains("LAUNCHMAIL"))
                 return 180;
-            else if (Keyx.Contains("LAUNCHAOOLICATION1"))
+            else if (Keyx.Contains("LAUNCHAPPLICATION1"))
                 return 182;
-            else if (Keyx.Contains("LAUNCHAOOLICATION2"))
+            else if (Keyx.Contains("LAUNCHAPPLICATION2"))
                 return 183;
             else if (Keyx.Contains("OEM102"))
                 return 226;
@@ -465,7 +467,7 @@ namespace Susi.Utility.Lib
                 return 190;
             else if (Keyx.Contains("OEM2") || Keyx.Contains("OEMQUESTION"))
                 return 191;
-            else if (Keyx.Contains("OEM3") || Keyx.Contains("OEMTITLE"))
+            else if (Keyx.Contains("OEM3") || Keyx.Contains("OEMTILDE"))
                 return 192;
             else if (Keyx.Contains("OEM4") || Keyx.Contains("OEMOPENBRACKETS"))
                 return 219;
