@@ -62,6 +62,7 @@ namespace SusiTests
             HotKey.HotKeys.Clear();
             HotKey.Buffer.Clear();
             HotKey.Add = HotKey.Edit = HotKey.Abouts = false;
+            Susi.Collections.Config.Settings.HotkeyManager.maskGPIOHK = 0;
             SusiHotKeys.showevokeys = null;
             SusiHotKeys.addedit = null;
             SusiHotKeys.about = null;
