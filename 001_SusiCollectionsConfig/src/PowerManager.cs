@@ -680,7 +680,16 @@ namespace Susi.Collections.Config
                         }
                     }
 
-                    object result = pi.GetValue(SystemInformation.PowerStatus, null);
+                    object result;
+                    try
+                    {
+                        result = pi.GetValue(SystemInformation.PowerStatus, null);
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // Mono's X11 driver does not report the power line.
+                        return POWER_SOURCE.UNKNOWN;
+                    }
                     switch (result.ToString())
                     {
                         case "Online":

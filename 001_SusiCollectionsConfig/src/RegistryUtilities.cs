@@ -372,7 +372,7 @@ namespace Susi.Collections.Config
                 {
                 }
             }
-            else if (NewLine.Substring(0, 6) == "dword:")
+            else if (NewLine.StartsWith("dword:"))
             {
                 NewLine = NewLine.Substring(6);
                 try
@@ -388,7 +388,7 @@ namespace Susi.Collections.Config
                 {
                 }
             }
-            else if (NewLine.Substring(0, 4) == "hex:")
+            else if (NewLine.StartsWith("hex:"))
             {
                 NewLine = NewLine.Substring(4);
                 try
@@ -400,7 +400,7 @@ namespace Susi.Collections.Config
                 {
                 }
             }
-            else if (NewLine.Substring(0, 9).ToLower() == "multi_sz:")
+            else if (NewLine.ToLower().StartsWith("multi_sz:"))
             {
                 NewLine = NewLine.Substring(9);
                 try
@@ -419,7 +419,7 @@ namespace Susi.Collections.Config
                 {
                 }
             }
-            else if (NewLine.Substring(0, 10).ToLower() == "expand_sz:")
+            else if (NewLine.ToLower().StartsWith("expand_sz:"))
             {
                 NewLine = NewLine.Substring(10);
                 try
@@ -431,7 +431,7 @@ namespace Susi.Collections.Config
                 {
                 }
             }
-            else if (NewLine.Substring(0, 7) == "hex(0):")
+            else if (NewLine.StartsWith("hex(0):"))
             {
                 NewLine = NewLine.Substring(7);
                 try

@@ -66,16 +66,9 @@ namespace SusiTests
             SusiHotKeys.showevokeys = null;
             SusiHotKeys.addedit = null;
             SusiHotKeys.about = null;
-            if (ui == null)
-            {
-                ui = new Thread(() => { foreach (Action start in starts.GetConsumingEnumerable()) start(); });
-                ui.SetApartmentState(ApartmentState.STA);
-                ui.IsBackground = true;
-                ui.Start();
-            }
             ManualResetEvent loaded = new ManualResetEvent(false);
             SusiHotKeys form = null;
-            starts.Add(() =>
+            OnUiThread(() =>
             {
                 try
                 {
@@ -91,6 +84,55 @@ namespace SusiTests
             });
             Assert.True(loaded.WaitOne(30000), "the tray program did not start");
             Form = form;
+        }
+
+        /// <summary>
+        /// Queues the action to the UI thread that the tests share.
+        /// </summary>
+        static void OnUiThread(Action action)
+        {
+            if (ui == null)
+            {
+                ui = new Thread(() => { foreach (Action start in starts.GetConsumingEnumerable()) start(); });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+            }
+            starts.Add(action);
+        }
+
+        /// <summary>
+        /// Runs a call that shows a message box on the UI thread, closes the box, and returns the
+        /// call's result and the box's caption.
+        /// </summary>
+        public static T CloseBoxOf<T>(Func<T> call, out string caption)
+        {
+            T result = default(T);
+            ManualResetEvent done = new ManualResetEvent(false);
+            OnUiThread(() => { try { result = call(); } finally { done.Set(); } });
+            Form box = null;
+            for (int i = 0; i < 100 && box == null; i++)
+            {
+                Thread.Sleep(100);
+                box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+            }
+            Assert.True(box != null, "no message box appeared");
+            caption = (string)box.Invoke((Func<string>)(() => box.Text));
+            box.BeginInvoke((Action)box.Close);
+            Assert.True(done.WaitOne(10000), "the call did not return");
+            return result;
+        }
+
+        /// <summary>
+        /// An X window of the UI thread, for the calls that take a window's handle.
+        /// </summary>
+        public static IntPtr Window()
+        {
+            IntPtr handle = IntPtr.Zero;
+            ManualResetEvent done = new ManualResetEvent(false);
+            OnUiThread(() => { handle = new Form().Handle; done.Set(); });
+            done.WaitOne(10000);
+            return handle;
         }
 
         /// <summary>
