@@ -279,9 +279,11 @@ namespace SusiTests
                 Assert.False(tray.Do(() => vga.DropDownItems.OfType<ToolStripMenuItem>().Any(i => i.Enabled)));
             }
 
-            // The built messenger serves as the parser helper.
+            // The built messenger serves as the parser helper. Mono takes the folder of a path
+            // written with backslashes to be the one above, so MONO_PATH names the helper's own.
             string parser = UtilPath.Path_SusiParser.Replace('\\', '/');
             Directory.CreateDirectory(Path.GetDirectoryName(parser));
+            Environment.SetEnvironmentVariable("MONO_PATH", Path.GetDirectoryName(parser));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SusiConsoleMessenger.exe"), parser, true);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Susi.Ipc.Messaging.dll"), Path.Combine(Path.GetDirectoryName(parser), "Susi.Ipc.Messaging.dll"), true);
             List<string> heard = new List<string>();
@@ -309,6 +311,7 @@ namespace SusiTests
             finally
             {
                 listener.DisconnectChannel("SB");
+                Environment.SetEnvironmentVariable("MONO_PATH", null);
             }
         }
     }
