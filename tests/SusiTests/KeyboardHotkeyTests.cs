@@ -53,10 +53,6 @@ namespace SusiTests
             return Ran();
         }
 
-        static void Save(string name, int modifier, Keys key, string path, string parameter, bool enabled)
-        {
-            new HotkeyManager.Hotkey(IntPtr.Zero, name, modifier, key, path, parameter, 4, HotkeyManager.TYPE_HK.KBC, enabled);
-        }
 
         static TrayProgram StartAndShow()
         {
@@ -116,7 +112,7 @@ namespace SusiTests
         [Fact]
         public void AddRejectsEachInvalidFieldAndAddsNothing()
         {
-            Save("Taken", 1, Keys.F12, script, "", false);
+            TestRegistry.SaveHotkey("Taken", 1, Keys.F12, script, "", false);
             using (TrayProgram tray = StartAndShow())
             {
                 tray.Do(() => tray.Main.AddMenu.PerformClick());
@@ -155,8 +151,8 @@ namespace SusiTests
             string program = Path.Combine(folder, "hkwait");
             File.Copy("/bin/sleep", program);
             Process.Start("chmod", "+x " + program).WaitForExit();
-            Save("With", 4, Keys.F6, program, "20", true);
-            Save("Without", 4, Keys.F7, program, "", true);
+            TestRegistry.SaveHotkey("With", 4, Keys.F6, program, "20", true);
+            TestRegistry.SaveHotkey("Without", 4, Keys.F7, program, "", true);
             try
             {
                 using (TrayProgram tray = new TrayProgram())
@@ -205,7 +201,7 @@ namespace SusiTests
         [Fact]
         public void EditReplacesTheHotkeyItsKeyAndItsRegistration()
         {
-            Save("Old", 4, Keys.F8, script, "old", true);
+            TestRegistry.SaveHotkey("Old", 4, Keys.F8, script, "old", true);
             using (TrayProgram tray = StartAndShow())
             {
                 tray.Do(() => tray.Main.List.Items[0].Selected = true);
@@ -226,7 +222,7 @@ namespace SusiTests
         [Fact]
         public void UncheckingDisablesAndCheckingEnablesAgain()
         {
-            Save("Toggle", 4, Keys.F10, script, "t", true);
+            TestRegistry.SaveHotkey("Toggle", 4, Keys.F10, script, "t", true);
             using (TrayProgram tray = StartAndShow())
             {
                 tray.Do(() => tray.Main.List.Items[0].Checked = false);
@@ -242,9 +238,9 @@ namespace SusiTests
         [Fact]
         public void DeleteAsksFirstThenRemovesSelectedOrAll()
         {
-            Save("One", 4, Keys.F11, script, "1", true);
-            Save("Two", 4, Keys.F12, script, "2", true);
-            Save("Three", 5, Keys.F12, script, "3", true);
+            TestRegistry.SaveHotkey("One", 4, Keys.F11, script, "1", true);
+            TestRegistry.SaveHotkey("Two", 4, Keys.F12, script, "2", true);
+            TestRegistry.SaveHotkey("Three", 5, Keys.F12, script, "3", true);
             using (TrayProgram tray = StartAndShow())
             {
                 tray.Do(() => tray.Main.List.Items[0].Selected = true);

@@ -35,6 +35,15 @@ namespace SusiTests
 
         public static readonly string InstallPath = TempFolder();
 
+        /// <summary>
+        /// Saves a keyboard hotkey under the HotkeyManager Config key as the library does.
+        /// </summary>
+        public static void SaveHotkey(string name, int modifier, Keys key, string path, string parameter, bool enabled)
+        {
+            new Susi.Collections.Config.Settings.HotkeyManager.Hotkey(IntPtr.Zero, name, modifier, key, path, parameter, 4,
+                Susi.Collections.Config.Settings.HotkeyManager.TYPE_HK.KBC, enabled);
+        }
+
         public static string TempFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "susi-test-" + Guid.NewGuid().ToString("N"));

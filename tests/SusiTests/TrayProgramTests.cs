@@ -24,13 +24,6 @@ namespace SusiTests
             Environment.CurrentDirectory = TestRegistry.TempFolder();
         }
 
-        /// <summary>
-        /// Saves a hotkey under the HotkeyManager Config key as the library does.
-        /// </summary>
-        static void Save(string name, int modifier, Keys key, string path, string parameter, bool enabled)
-        {
-            new HotkeyManager.Hotkey(IntPtr.Zero, name, modifier, key, path, parameter, 4, HotkeyManager.TYPE_HK.KBC, enabled);
-        }
 
         static string[] Rows(TrayProgram tray)
         {
@@ -55,7 +48,7 @@ namespace SusiTests
         [Fact]
         public void StartShowsTrayMenuInitializesRegistryAndLoadsHotkeys()
         {
-            Save("Saved", 8, Keys.F9, "/bin/true", "", false);
+            TestRegistry.SaveHotkey("Saved", 8, Keys.F9, "/bin/true", "", false);
             using (TrayProgram tray = new TrayProgram())
             {
                 Assert.True(tray.Do(() => tray.Form.Tray.Visible));
@@ -79,8 +72,8 @@ namespace SusiTests
         [Fact]
         public void ShowListsSavedHotkeysAndBringsTheSameWindowBack()
         {
-            Save("Beta", 5, Keys.F10, "/bin/echo", "two", false);
-            Save("Alpha", 1, Keys.F11, "/bin/true", "", true);
+            TestRegistry.SaveHotkey("Beta", 5, Keys.F10, "/bin/echo", "two", false);
+            TestRegistry.SaveHotkey("Alpha", 1, Keys.F11, "/bin/true", "", true);
             HotkeyManager.ListViewColumnLength = "100,110,120,130,140";
             using (TrayProgram tray = new TrayProgram())
             {
@@ -121,8 +114,8 @@ namespace SusiTests
         [Fact]
         public void ExportThenImportOnAnEmptyRegistryListsTheHotkeys()
         {
-            Save("Alpha", 1, Keys.F11, "/bin/true", "", false);
-            Save("Beta", 5, Keys.F10, "/bin/echo", "two", false);
+            TestRegistry.SaveHotkey("Alpha", 1, Keys.F11, "/bin/true", "", false);
+            TestRegistry.SaveHotkey("Beta", 5, Keys.F10, "/bin/echo", "two", false);
             using (TrayProgram tray = new TrayProgram())
             {
                 tray.Do(() => tray.Form.ShowMenu.PerformClick());
