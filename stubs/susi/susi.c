@@ -47,7 +47,6 @@ static time_t timer_mark;
 static uint32_t duty;                      /* throttling flag, 0 is full speed */
 static const uint32_t max_speed = 1600;
 static int wd_running;
-static uint32_t wd_delay, wd_timeout;
 static uint32_t direction = 0x3F;          /* bit set: input */
 static uint32_t output_levels;
 static const uint8_t smbus_address[2] = { 0x50, 0x69 };
@@ -232,8 +231,6 @@ int SusiWDSetConfig(uint32_t delay, uint32_t timeout)
     NEED_OPEN();
     if (timeout < 1000 || timeout > 255000 || delay > 255000)
         return fail(ERR_PARAMETER);
-    wd_delay = delay;
-    wd_timeout = timeout;
     wd_running = 1;
     return 1;
 }

@@ -37,12 +37,18 @@ namespace SusiTests
             Process.Start("chmod", "+x " + script).WaitForExit();
         }
 
-        string[] RanAfter(string levels)
+        /// <summary>
+        /// Sets the input levels and waits, up to five seconds, for the runs expected by then.
+        /// </summary>
+        string[] RanAfter(string levels, int expected)
         {
             File.WriteAllText(inputs, levels);
-            Thread.Sleep(800);
             string file = Path.Combine(folder, "ran.txt");
-            return File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+            Func<string[]> ran = () => File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+            for (int i = 0; i < 50 && ran().Length < expected; i++)
+                Thread.Sleep(100);
+            Thread.Sleep(800);
+            return ran();
         }
 
         [Fact]
@@ -54,11 +60,11 @@ namespace SusiTests
                 Assert.True(HotKey.AdvantechBIOS);
                 Assert.NotNull(HotKey.SusiLib);
                 Assert.NotNull(HotKey.gpioHK);
-                Assert.Empty(RanAfter("0x02"));
-                Assert.Equal(new[] { "pin2" }, RanAfter("0x06"));
-                Assert.Equal(new[] { "pin2" }, RanAfter("0x04"));
-                RanAfter("0");
-                Assert.Equal(new[] { "pin2", "pin2" }, RanAfter("0x04"));
+                Assert.Empty(RanAfter("0x02", 0));
+                Assert.Equal(new[] { "pin2" }, RanAfter("0x06", 1));
+                Assert.Equal(new[] { "pin2" }, RanAfter("0x04", 1));
+                RanAfter("0", 1);
+                Assert.Equal(new[] { "pin2", "pin2" }, RanAfter("0x04", 2));
 
                 tray.Exit();
                 Assert.Null(HotKey.gpioHK);
@@ -88,8 +94,8 @@ namespace SusiTests
                 });
                 RegistryKey saved = Registry.LocalMachine.OpenSubKey(HotkeyManager.PathKeyConfig + "\\Pin3");
                 Assert.Equal(new object[] { 1, 3 }, new[] { saved.GetValue("KeyType"), saved.GetValue("Modifier") });
-                Assert.Empty(RanAfter("0"));
-                Assert.Equal(new[] { "pin3" }, RanAfter("0x08"));
+                Assert.Empty(RanAfter("0", 0));
+                Assert.Equal(new[] { "pin3" }, RanAfter("0x08", 1));
             }
         }
     }
