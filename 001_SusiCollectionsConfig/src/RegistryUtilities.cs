@@ -492,7 +492,8 @@ namespace Susi.Collections.Config
 
         /// <summary>
         /// Writes "[full path]", one line per value, a blank line, then each subkey the same way,
-        /// depth first. A '"' in a value name and a '\' in String data are escaped with '\'.
+        /// depth first. A '"' in a value name, and a '\' or '"' in String data, are escaped
+        /// with '\'.
         /// Subkeys that cannot be opened for writing are skipped by the catch.
         /// </summary>
         public static void ExportREG(RegistryKey RegPath, ref StreamWriter sw)
@@ -526,7 +527,7 @@ namespace Susi.Collections.Config
                         NewString = "";
                         for (int i = 0; i < SaveValue.Length; i++)
                         {
-                            if (SaveValue[i] == '\\')
+                            if (SaveValue[i] == '\\' || SaveValue[i] == '\"')
                             {
                                 NewString += "\\" + SaveValue[i];
                             }

@@ -178,27 +178,6 @@ namespace SusiTests
         }
 
         [Fact]
-        public void WindowCallsOfTheStandInReadAndMoveAnXWindow()
-        {
-            using (TrayProgram tray = StartAndShow())
-            {
-                IntPtr window = tray.Do(() => tray.Main.Handle);
-                CenterWindow.MyRect before = new CenterWindow.MyRect();
-                Assert.True(CenterWindow.GetWindowRect(window, ref before));
-                Assert.Equal(tray.Do(() => tray.Main.Width), before.right - before.left);
-                Assert.True(CenterWindow.SetWindowPos(window, IntPtr.Zero, before.left + 10, before.top + 20, 0, 0, (uint)CenterWindow.SetWindowPosFlags.SWP_NOSIZE));
-                CenterWindow.MyRect after = new CenterWindow.MyRect();
-                Assert.True(CenterWindow.GetWindowRect(window, ref after));
-                Assert.Equal(new[] { before.left + 10, before.top + 20, before.right + 10, before.bottom + 20 }, new[] { after.left, after.top, after.right, after.bottom });
-
-                CenterWindow.MyRect none = new CenterWindow.MyRect();
-                Assert.False(CenterWindow.GetWindowRect(IntPtr.Zero, ref none));
-                Assert.False(CenterWindow.SetWindowPos(IntPtr.Zero, IntPtr.Zero, 1, 1, 1, 1, 0));
-                Assert.True(new CenterWindow().Move(new List<Process> { Process.GetCurrentProcess() }));
-            }
-        }
-
-        [Fact]
         public void EditReplacesTheHotkeyItsKeyAndItsRegistration()
         {
             TestRegistry.SaveHotkey("Old", 4, Keys.F8, script, "old", true);

@@ -112,10 +112,10 @@ namespace SusiTests
         }
 
         [Fact]
-        public void ExportThenImportOnAnEmptyRegistryListsTheHotkeys()
+        public void ExportThenImportListsEachHotkeyOnceWithItsParameterWhole()
         {
-            TestRegistry.SaveHotkey("Alpha", 1, Keys.F11, "/bin/true", "", false);
-            TestRegistry.SaveHotkey("Beta", 5, Keys.F10, "/bin/echo", "two", false);
+            TestRegistry.SaveHotkey("First key", 1, Keys.F11, "/bin/true", "", false);
+            TestRegistry.SaveHotkey("Second", 5, Keys.F10, "/bin/sh", "-c \"echo hi\"", false);
             using (TrayProgram tray = new TrayProgram())
             {
                 tray.Do(() => tray.Form.ShowMenu.PerformClick());
@@ -127,10 +127,16 @@ namespace SusiTests
             {
                 tray.Do(() => tray.Form.ShowMenu.PerformClick());
                 Assert.Empty(Rows(tray));
-                ChooseFile(tray, "Import");
-                tray.WaitFor(() => tray.Main.List.Items.Count == 2);
-                Assert.Equal(new[] { "Alpha|Control + F11|/bin/true||Normal|False", "Beta|Control + Shift + F10|/bin/echo|two|Normal|False" }, Rows(tray));
-                Assert.Equal(new[] { "alpha", "beta" }, Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HotkeyManager.PathKeyConfig).GetSubKeyNames().OrderBy(n => n));
+                string[] expected = { "First key|Control + F11|/bin/true||Normal|False", "Second|Control + Shift + F10|/bin/sh|-c \"echo hi\"|Normal|False" };
+                for (int import = 0; import < 2; import++)
+                {
+                    tray.Do(() => tray.Main.List.Items.Clear());
+                    ChooseFile(tray, "Import");
+                    Assert.True(tray.WaitFor(() => tray.Main.List.Items.Count > 0));
+                    Assert.Equal(expected, Rows(tray));
+                    Assert.Equal("2", tray.Do(() => tray.Main.LabelTotalKeys.Text));
+                }
+                Assert.Equal(new[] { "first key", "second" }, Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HotkeyManager.PathKeyConfig).GetSubKeyNames().OrderBy(n => n));
             }
         }
 

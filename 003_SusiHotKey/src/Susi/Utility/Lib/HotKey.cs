@@ -83,7 +83,7 @@ namespace Susi.Utility.Lib
                         {
                             // The part of a Buffer entry before "<*_*>" is the registry subkey
                             // name it came from.
-                            if (aHK == aBuf.Split(new string[] { "<*_*>" }, StringSplitOptions.None)[0])
+                            if (aHK.ToUpper() == aBuf.Split(new string[] { "<*_*>" }, StringSplitOptions.None)[0].ToUpper())
                             {
                                 f = true;
                                 break;
