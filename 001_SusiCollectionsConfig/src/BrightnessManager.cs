@@ -303,6 +303,7 @@ namespace Susi.Collections.Config
                         ActiveConfiguration = DEF_ACTIVECONFIGURATION;
                     }
                     reg.DeleteSubKey(TheName);
+                    reg.Close();
                     return ret;
                 }
 
@@ -334,7 +335,8 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(KeyName);
+                        reg.CreateSubKey(KeyName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + KeyName, true);
 
                         TheName = Convert.ToString(reg.GetValue("Name", "-"));
@@ -354,6 +356,7 @@ namespace Susi.Collections.Config
                         TheTransientFilter = Convert.ToBoolean(reg.GetValue("TransientFilter", DEF_TRANSIENTFILTER));
                         TheMovingAverage = Convert.ToBoolean(reg.GetValue("MovingAverage", DEF_MOVINGAVERAGE));
                         TheAutoBrightnessMap = Convert.ToString(reg.GetValue("AutoBrightnessMap", DEF_AUTOBRIGHTNESSMAP));
+                        reg.Close();
 
                         TheID = LastID;
                         TheDetail = TheName + "<*_*>" + TheManualInitBright.ToString()
@@ -390,7 +393,8 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(TheName);
+                        reg.CreateSubKey(TheName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + TheName, true);
 
                         reg.SetValue("Name", TheName);
@@ -405,6 +409,7 @@ namespace Susi.Collections.Config
                         reg.SetValue("TransientFilter", TheTransientFilter);
                         reg.SetValue("MovingAverage", TheMovingAverage);
                         reg.SetValue("AutoBrightnessMap", TheAutoBrightnessMap);
+                        reg.Close();
 
                     }
                     catch (Exception ex)

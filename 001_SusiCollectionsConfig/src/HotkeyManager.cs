@@ -372,7 +372,8 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(szName);
+                        reg.CreateSubKey(szName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + szName, true);
 
                         if (Convert.ToString(reg.GetValue("Name")) == "" ||
@@ -381,8 +382,10 @@ namespace Susi.Collections.Config
                             Convert.ToString(reg.GetValue("Path")) == "" ||
                             Convert.ToString(reg.GetValue("Style")) == "")
                         {
+                            reg.Close();
                             reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
                             reg.DeleteSubKey(szName);
+                            reg.Close();
                             return;
                         }
 
@@ -465,6 +468,7 @@ namespace Susi.Collections.Config
                         TheKey = aKey;
                         ThePath = Convert.ToString(reg.GetValue("Path"));
                         TheArg = Convert.ToString(reg.GetValue("Parameter"));
+                        reg.Close();
                         TheName = name;
                         TheStyleName = style;
                         TheModifierName = keyword;
@@ -504,7 +508,8 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(TheName);
+                        reg.CreateSubKey(TheName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + TheName, true);
 
                         reg.SetValue("Name", TheName);
@@ -518,6 +523,7 @@ namespace Susi.Collections.Config
                         reg.SetValue("KeyName", Convert.ToString(TheKey));
                         reg.SetValue("KeyType", Convert.ToInt32(TheHKType));
                         reg.SetValue("Enabled", TheEnabled);
+                        reg.Close();
 
                     }
                     catch (Exception ex)
@@ -530,9 +536,11 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(TheName);
+                        reg.CreateSubKey(TheName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + TheName, true);
                         reg.SetValue("Enabled", "true");
+                        reg.Close();
                         ReRegister();
                         TheEnabled = true;
 
@@ -547,9 +555,11 @@ namespace Susi.Collections.Config
                     try
                     {
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
-                        reg.CreateSubKey(TheName);
+                        reg.CreateSubKey(TheName).Close();
+                        reg.Close();
                         reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig + "\\" + TheName, true);
                         reg.SetValue("Enabled", "false");
+                        reg.Close();
 
                         Unregister();
                         TheEnabled = false;
@@ -563,6 +573,7 @@ namespace Susi.Collections.Config
                 {
                     reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(PathKeyConfig, true);
                     reg.DeleteSubKey(TheName);
+                    reg.Close();
                     Unregister();
                     TheEnabled = false;
                 }

@@ -547,6 +547,7 @@ namespace Susi.Collections.Config
                         TheIdleBrtnessDC = Convert.ToInt32(reg.GetValue(ValIdleBrtnessDC, 10));
                         TheLowerBrtnessAC = Convert.ToInt32(reg.GetValue(ValLowerBrtnessAC, 9));
                         TheLowerBrtnessDC = Convert.ToInt32(reg.GetValue(ValLowerBrtnessDC, 9));
+                        reg.Close();
                         TheIdleDisplayAC = iIdleDisplayAC;
                         TheIdleDisplayDC = iIdleDisplayDC;
                         TheIdleDiskAC = iIdleDiskAC;
@@ -607,6 +608,7 @@ namespace Susi.Collections.Config
                         reg.SetValue(ValIdleBrtnessDC, TheIdleBrtnessDC);
                         reg.SetValue(ValLowerBrtnessAC, TheLowerBrtnessAC);
                         reg.SetValue(ValLowerBrtnessDC, TheLowerBrtnessDC);
+                        reg.Close();
                     }
                     catch (Exception ex)
                     {
@@ -645,6 +647,7 @@ namespace Susi.Collections.Config
                         reg.SetValue("IdleStandbyDC", TheIdleStandbyDC);
                         reg.SetValue("IdleHibernationAC", TheIdleHibernationAC);
                         reg.SetValue("IdleHibernationDC", TheIdleHibernationDC);
+                        reg.Close();
                     }
                     catch (Exception ex)
                     {

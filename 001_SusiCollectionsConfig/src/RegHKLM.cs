@@ -1631,17 +1631,15 @@ namespace Susi.Collections.Config
                             // failure propagates to the caller, which for HotkeyManager.Autorun
                             // reports it as an error on the HKLM Autorun value.
                             RegHKLM.Reg = Registry.CurrentUser.OpenSubKey(PathKeyAutorun, true);
-                            RegHKLM.Reg.SetValue(UtilName, Application.ExecutablePath);
+                            RegHKLM.Reg.SetValue(UtilName, ExePath);
                         }
                         else
                         {
                             RegHKLM.Reg = Registry.CurrentUser.OpenSubKey(PathKeyAutorun, true);
                             try
                             {
-                                // DeleteValue(string) throws ArgumentException when the value does
-                                // not exist. So turning autorun off when no Run entry is present
-                                // ends in this error box.
-                                RegHKLM.Reg.DeleteValue(UtilName);
+                                // A Run entry that is not there is nothing to remove.
+                                RegHKLM.Reg.DeleteValue(UtilName, false);
                             }
                             catch (Exception ex)
                             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Susi.Ipc.Messaging;
@@ -195,6 +196,7 @@ namespace Susi.Collections.Config
             if (HeaderCheck == false)
             {
                 MessageBox.Show("Cannot import " + FilePath + ": The specified file is not a valid one.\n", "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                ReadFile.Close();
                 return 0;
             }
 
@@ -405,10 +407,11 @@ namespace Susi.Collections.Config
                 NewLine = NewLine.Substring(9);
                 try
                 {
-                    // Entries are comma-separated, each one quoted string, as ExportREG writes
-                    // them. A part that is not a quoted string becomes null, SetValue then throws,
-                    // and the whole value is skipped.
-                    String[] SZValue = NewLine.Split(",".ToCharArray());
+                    // Entries are quoted strings separated by commas, as ExportREG writes them; a
+                    // comma between a closing and an opening quote separates two entries, so a
+                    // comma inside an entry stays. A part that is not a quoted string becomes
+                    // null, SetValue then throws, and the whole value is skipped.
+                    String[] SZValue = Regex.Split(NewLine, "(?<=\"),(?=\")");
                     for (int Idx = 0; Idx < SZValue.Length; Idx++)
                     {
                         SZValue[Idx] = FixString(ref SZValue[Idx], false);
@@ -492,8 +495,8 @@ namespace Susi.Collections.Config
 
         /// <summary>
         /// Writes "[full path]", one line per value, a blank line, then each subkey the same way,
-        /// depth first. A '"' in a value name, and a '\' or '"' in String data, are escaped
-        /// with '\'.
+        /// depth first. A '"' in a value name, and a '\' or '"' in String, MultiString and
+        /// ExpandString data, are escaped with '\'.
         /// Subkeys that cannot be opened for writing are skipped by the catch.
         /// </summary>
         public static void ExportREG(RegistryKey RegPath, ref StreamWriter sw)
@@ -595,11 +598,11 @@ namespace Susi.Collections.Config
                             {
                                 // Each entry ends with "\",\r\n" and later ones are indented six
                                 // spaces. The trailing comma makes ImportREG join the next line.
-                                szMultiString = szMultiString + "\"" + MultiString[ii] + "\",\r\n";
+                                szMultiString = szMultiString + "\"" + MultiString[ii].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\r\n";
                             }
                             else
                             {
-                                szMultiString = szMultiString + "      \"" + MultiString[ii] + "\",\r\n";
+                                szMultiString = szMultiString + "      \"" + MultiString[ii].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\r\n";
                             }
                         }
                         if (szMultiString != "")
@@ -627,7 +630,7 @@ namespace Susi.Collections.Config
                         {
                             tmpExpandString = "\"" + NewValueName + "\"=expand_sz:";
                         }
-                        String sExpandValue = RegPath.GetValue(ValueName).ToString();
+                        String sExpandValue = RegPath.GetValue(ValueName).ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
                         String wExpand = tmpExpandString + "\"" + sExpandValue + "\"";
                         sw.WriteLine(wExpand);
                         break;
@@ -659,7 +662,9 @@ namespace Susi.Collections.Config
             {
                 try
                 {
-                    ExportREG(RegPath.OpenSubKey(SubKeyName, true), ref sw);
+                    RegistryKey SubKey = RegPath.OpenSubKey(SubKeyName, true);
+                    ExportREG(SubKey, ref sw);
+                    SubKey.Close();
                 }
                 catch
                 {
@@ -899,7 +904,9 @@ namespace Susi.Collections.Config
                 }
                 try
                 {
-                    if (FirstPath.IndexOf('\\') >= 0)
+                    // Only the subkey on the start path takes the rest of the path; the siblings
+                    // after it are searched from their start.
+                    if (FirstPath.IndexOf('\\') >= 0 && NowKey[KeyIndex].ToUpper() == Paths[0])
                     {
                         FirstPath = FirstPath.Substring(FirstPath.IndexOf('\\') + 1);
                     }

@@ -86,8 +86,8 @@ namespace SusiTests
             // Mono reads an empty binary value back as of unknown kind, which is exported as
             // "hex(0):"; the import goes on past it.
             key.SetValue("Empty", new byte[0], RegistryValueKind.Binary);
-            key.SetValue("Lines", new[] { "one", "two", "three" }, RegistryValueKind.MultiString);
-            key.SetValue("Expand", "/usr/lib", RegistryValueKind.ExpandString);
+            key.SetValue("Lines", new[] { "one", "C:\\two", "say \"three\", four" }, RegistryValueKind.MultiString);
+            key.SetValue("Expand", "C:\\Lib\\Bin", RegistryValueKind.ExpandString);
             key.SetValue("", "default");
             key.CreateSubKey("Child").SetValue("Inner", 7, RegistryValueKind.DWord);
             string file = Path.Combine(folder, "export.adv");
@@ -100,9 +100,9 @@ namespace SusiTests
             Assert.Equal("C:\\Path\\File", key.GetValue("Text"));
             Assert.Equal(-1, key.GetValue("Number"));
             Assert.Equal(Enumerable.Range(0, 40).Select(i => (byte)(i * 7)).ToArray(), (byte[])key.GetValue("Bytes"));
-            Assert.Equal(new[] { "one", "two", "three" }, (string[])key.GetValue("Lines"));
+            Assert.Equal(new[] { "one", "C:\\two", "say \"three\", four" }, (string[])key.GetValue("Lines"));
             Assert.Equal(RegistryValueKind.ExpandString, key.GetValueKind("Expand"));
-            Assert.Equal("/usr/lib", key.GetValue("Expand"));
+            Assert.Equal("C:\\Lib\\Bin", key.GetValue("Expand"));
             Assert.Equal("default", key.GetValue(""));
             Assert.Equal(7, key.OpenSubKey("Child").GetValue("Inner"));
         }
@@ -185,6 +185,14 @@ namespace SusiTests
             keys.StartSearch();
             Assert.EndsWith("\\purplekey", keys.FoundPath.ToLower());
 
+            // Resumed from a nested key, a later sibling is searched from its first subkey.
+            root.CreateSubKey("Alpha\\X\\Y");
+            root.CreateSubKey("Alpha2\\A").SetValue("Tone", "purple");
+            root.CreateSubKey("Alpha2\\Y");
+            RegistryFind nested = new RegistryFind { SearchName = "purple", Select_Data = true, NowNode = "HKEY_LOCAL_MACHINE\\" + TestKey + "\\Alpha\\X\\Y" };
+            nested.StartSearch();
+            Assert.EndsWith("\\alpha2\\a", nested.FoundPath.ToLower());
+
             RegistryFind values = new RegistryFind { SearchName = "shade", Select_Values = true, Select_Match = true, NowNode = "HKEY_LOCAL_MACHINE\\" + TestKey };
             values.StartSearch();
             Assert.EndsWith("\\beta", values.FoundPath.ToLower());
@@ -213,6 +221,18 @@ namespace SusiTests
             Assert.Equal(install + "\\Utility\\Misc\\SusiParser.exe", UtilPath.Path_SusiParser);
             Assert.Equal(install + "\\Utility\\HotKey Manager\\SusiHotKey.exe", UtilPath.HotkeyManager);
             Assert.Equal(install + "\\Utility\\Brightness Manager\\SusiBrightness.exe", UtilPath.BrightnessManager);
+        }
+
+        [Fact]
+        public void HotkeyManagerAutorunWritesItsOwnPathToTheRunKey()
+        {
+            // Windows keeps the Run key; it is made here as Windows would.
+            Registry.CurrentUser.CreateSubKey(RegHKLM.SOFTWARE.Advantech.Utility.PathKeyAutorun);
+            RegHKLM.SOFTWARE.Advantech.Utility.HotkeyManager.Autorun = true;
+            Assert.True(RegHKLM.SOFTWARE.Advantech.Utility.HotkeyManager.Autorun);
+            Assert.Equal(UtilPath.HotkeyManager, Registry.CurrentUser.OpenSubKey(RegHKLM.SOFTWARE.Advantech.Utility.PathKeyAutorun).GetValue("HotkeyManager"));
+            RegHKLM.SOFTWARE.Advantech.Utility.HotkeyManager.Autorun = false;
+            Assert.Null(Registry.CurrentUser.OpenSubKey(RegHKLM.SOFTWARE.Advantech.Utility.PathKeyAutorun).GetValue("HotkeyManager"));
         }
 
         [Fact]
