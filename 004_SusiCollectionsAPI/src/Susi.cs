@@ -1127,6 +1127,7 @@ namespace Susi.Collections.API
 							Error.Get();
 							return UINT64_INIT;
 						}
+					Error.Code = ERROR_SUCCESS;
 					return (mask);
 				}
 				set

@@ -17,6 +17,10 @@ namespace SusiTests
         static extern int SusiCoreGetThrottlingSpeed(ref int value);
         [DllImport("Susi.dll")]
         static extern int SusiDllGetLastError();
+        [DllImport("Susi.dll")]
+        static extern int SusiDllInit();
+        [DllImport("Susi.dll")]
+        static extern int SusiDllUnInit();
 
         readonly API susi;
         readonly string inputs;
@@ -62,6 +66,15 @@ namespace SusiTests
             Assert.Equal(3, API.SMBUS.Error.Code);
             API.VC.Brightness.Value = 100;
             Assert.Equal(0, API.VC.Error.Code);
+
+            // A failed GPIO call does not keep a later direction read from the pins.
+            SusiDllUnInit();
+            API.GPIO.Pin.GetStatus();
+            Assert.Equal(1, API.GPIO.Error.Code);
+            SusiDllInit();
+            API.GPIO.Pin.GetDirection();
+            Assert.Equal(0, API.GPIO.Error.Code);
+            Assert.Equal(1, API.GPIO.Pin[0].Direction);
         }
 
         [Fact]
