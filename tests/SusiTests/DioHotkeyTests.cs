@@ -83,8 +83,12 @@ namespace SusiTests
                 AddEdit dialog = SusiHotKeys.addedit;
                 Assert.Equal(new object[] { "KBC", "DIO" }, tray.Do(() => new object[] { dialog.comboBoxKeyType.Items[0], dialog.comboBoxKeyType.Items[1] }));
                 tray.Do(() => dialog.comboBoxKeyType.SelectedIndex = 1);
+                // The pin reaches the dialog on the program's UI thread.
+                bool offThread = false;
+                tray.Do(() => dialog.TextBox2.TextChanged += (sender, e) => offThread |= dialog.InvokeRequired);
                 File.WriteAllText(inputs, "0x08");
                 Assert.True(tray.WaitFor(() => dialog.TextBox2.Text == "GPIO 3"));
+                Assert.False(offThread);
                 tray.Do(() =>
                 {
                     dialog.TextBox1.Text = "Pin3";

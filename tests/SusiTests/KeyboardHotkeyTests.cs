@@ -183,6 +183,9 @@ namespace SusiTests
             TestRegistry.SaveHotkey("Old", 4, Keys.F8, script, "old", true);
             using (TrayProgram tray = StartAndShow())
             {
+                // Edit waits for a selected row.
+                tray.Do(() => tray.Main.EditMenu.PerformClick());
+                Assert.Null(SusiHotKeys.addedit);
                 tray.Do(() => tray.Main.List.Items[0].Selected = true);
                 tray.Do(() => tray.Main.EditMenu.PerformClick());
                 AddEdit dialog = SusiHotKeys.addedit;
@@ -195,6 +198,36 @@ namespace SusiTests
                 Assert.Equal(new[] { "new" }, Registry.LocalMachine.OpenSubKey(HotkeyManager.PathKeyConfig).GetSubKeyNames());
                 Assert.Empty(PressAndWait("ctrl+alt+F8", 1));
                 Assert.Equal(new[] { "new" }, PressAndWait("ctrl+alt+F9", 1));
+            }
+        }
+
+        [Fact]
+        public void KeyTextsGiveTheirKeyCodesAndModifierNames()
+        {
+            Assert.Equal(new[] { (int)Keys.Home, (int)Keys.BrowserBack, (int)Keys.Capital },
+                new[] { "Control + HOME", "Alt + BROWSERBACK", "Shift + CAPITAL" }.Select(HotKey.KeyNumber));
+            Assert.Equal(new[] { "Control + Alt +", "Control + Shift +", "" },
+                new[] { "Control + Alt + A", "Control + Shift + S", "F5" }.Select(HotKey.ModifierName));
+        }
+
+        [Fact]
+        public void AddOpensWithoutKeyTypesWhenNoScanTypeIsEnabled()
+        {
+            HotKey.EHK_TYPE offered = HotKey.HotkeyType;
+            HotKey.HotkeyType = 0;
+            try
+            {
+                using (TrayProgram tray = StartAndShow())
+                {
+                    tray.Do(() => tray.Main.AddMenu.PerformClick());
+                    AddEdit dialog = SusiHotKeys.addedit;
+                    Assert.Equal(new object[] { 0, false }, tray.Do(() => new object[] { dialog.comboBoxKeyType.Items.Count, dialog.comboBoxKeyType.Enabled }));
+                    tray.Do(() => dialog.CancelsButton.PerformClick());
+                }
+            }
+            finally
+            {
+                HotKey.HotkeyType = offered;
             }
         }
 

@@ -64,7 +64,8 @@ namespace SusiHotKey
         {
             this.formLoaded = false;
             this.NormalRadioButton.Enabled = true;
-            this.comboBoxKeyType.SelectedIndex = 0;
+            if (this.comboBoxKeyType.Items.Count > 0)
+                this.comboBoxKeyType.SelectedIndex = 0;
             // Memory holds one record with fields separated by "<*_*>": 0 name, 1 key text, 2
             // path, 3 parameters, 4 window style, 5 key type index, and 6 the hotkey index when
             // editing.

@@ -46,7 +46,7 @@ namespace SusiHotKey
                 switch (F[0])
                 {
                     case "SS":
-                        switch (F[1])
+                        switch (F.Length > 1 ? F[1] : "")
                         {
                             case "Gotu":
                                 SusiHotKeys.itself.Tray.Visible = true;

@@ -342,6 +342,7 @@ namespace SusiHotKey
             this.throttlingDownToolStripMenuItem.Size = new Size(0x94, 0x16);
             this.throttlingDownToolStripMenuItem.Text = "Throttling Down";
             this.throttlingDownToolStripMenuItem.Click += new EventHandler(this.throttlingDownToolStripMenuItem_Click);
+            this.EditMenu.Enabled = false;
             this.EditMenu.ForeColor = Color.Black;
             this.EditMenu.Name = "EditMenu";
             this.EditMenu.Size = new Size(0x24, 0x12);

@@ -205,8 +205,7 @@ namespace Susi.Utility.Lib
         static public string ModifierName(string Keyx)
         {
             string[] k = Keyx.Split(new string[] { "+" }, StringSplitOptions.None);
-            // Replace removes every occurrence of the last segment, not only the final one.
-            return Keyx.Replace(k[k.Length - 1], "");
+            return Keyx.Substring(0, Keyx.Length - k[k.Length - 1].Length);
         } // ModifierName()
 
         /// <summary>
@@ -652,7 +651,7 @@ namespace Susi.Utility.Lib
                             Boolean btr = false;
                             // Only the first hotkey bound to "GPIO n" is considered; if it is
                             // disabled nothing runs.
-                            foreach (HotkeyManager.Hotkey hk in HotKeys)
+                            foreach (HotkeyManager.Hotkey hk in HotKeys.ToArray())
                             {
                                 if (hk.HKType == 1 && hk.ModifierName == "GPIO " + i.ToString())
                                 {
@@ -665,15 +664,18 @@ namespace Susi.Utility.Lib
                                 } // if HKType == GPIO
                             } // foreach                                
                             // While the add or edit dialog is open and no hotkey ran, the pressed
-                            // pin name is written into the dialog so it can be captured as a new
-                            // binding.
+                            // pin name is written into the dialog, on the dialog's own thread, so
+                            // it can be captured as a new binding.
                             if (HotKey.Edit || HotKey.Add)
                             {
-                                if (!btr && SusiHotKeys.addedit.comboBoxKeyType.SelectedIndex == 1)
-                                {
-                                    if (SusiHotKeys.addedit != null)
-                                        SusiHotKeys.addedit.TextBox2.Text = "GPIO " + i.ToString();
-                                } // if
+                                AddEdit dialog = SusiHotKeys.addedit;
+                                string pin = "GPIO " + i.ToString();
+                                if (!btr && dialog != null)
+                                    dialog.BeginInvoke((MethodInvoker)delegate
+                                    {
+                                        if (dialog.comboBoxKeyType.SelectedIndex == 1)
+                                            dialog.TextBox2.Text = pin;
+                                    });
                             }
                             GPIOHKStatus[i] = gpioHK.Pin[i].Status;
                             // At most one press is handled per scan; higher pins keep their old
