@@ -93,7 +93,7 @@ namespace Susi.Collections.Config
             foreach (String valueName in sourceKey.GetValueNames())
             {
                 //Copy Each value
-                Object objValue = sourceKey.GetValue(valueName);
+                Object objValue = sourceKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                 // The kind is read separately so the copy keeps the source's value type rather
                 // than one inferred from the object.
                 RegistryValueKind valKind = sourceKey.GetValueKind(valueName);
@@ -120,7 +120,7 @@ namespace Susi.Collections.Config
         /// </summary>
         public static void RenameValue(RegistryKey RegPath, String ValueName, String NewValueNameName)
         {
-            Object objValue = RegPath.GetValue(ValueName);
+            Object objValue = RegPath.GetValue(ValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
             RegistryValueKind valKind = RegPath.GetValueKind(ValueName);
             RegPath.SetValue(NewValueNameName, objValue, valKind);
             RegPath.DeleteValue(ValueName);
@@ -630,7 +630,8 @@ namespace Susi.Collections.Config
                         {
                             tmpExpandString = "\"" + NewValueName + "\"=expand_sz:";
                         }
-                        String sExpandValue = RegPath.GetValue(ValueName).ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
+                        // Written as stored, with its variables unexpanded.
+                        String sExpandValue = RegPath.GetValue(ValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
                         String wExpand = tmpExpandString + "\"" + sExpandValue + "\"";
                         sw.WriteLine(wExpand);
                         break;

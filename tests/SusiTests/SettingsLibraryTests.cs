@@ -87,7 +87,7 @@ namespace SusiTests
             // "hex(0):"; the import goes on past it.
             key.SetValue("Empty", new byte[0], RegistryValueKind.Binary);
             key.SetValue("Lines", new[] { "one", "C:\\two", "say \"three\", four" }, RegistryValueKind.MultiString);
-            key.SetValue("Expand", "C:\\Lib\\Bin", RegistryValueKind.ExpandString);
+            key.SetValue("Expand", "%HOME%\\Lib\\Bin", RegistryValueKind.ExpandString);
             key.SetValue("", "default");
             key.CreateSubKey("Child").SetValue("Inner", 7, RegistryValueKind.DWord);
             string file = Path.Combine(folder, "export.adv");
@@ -102,7 +102,7 @@ namespace SusiTests
             Assert.Equal(Enumerable.Range(0, 40).Select(i => (byte)(i * 7)).ToArray(), (byte[])key.GetValue("Bytes"));
             Assert.Equal(new[] { "one", "C:\\two", "say \"three\", four" }, (string[])key.GetValue("Lines"));
             Assert.Equal(RegistryValueKind.ExpandString, key.GetValueKind("Expand"));
-            Assert.Equal("C:\\Lib\\Bin", key.GetValue("Expand"));
+            Assert.Equal("%HOME%\\Lib\\Bin", key.GetValue("Expand", null, RegistryValueOptions.DoNotExpandEnvironmentNames));
             Assert.Equal("default", key.GetValue(""));
             Assert.Equal(7, key.OpenSubKey("Child").GetValue("Inner"));
         }
@@ -125,10 +125,12 @@ namespace SusiTests
             RegistryKey source = parent.CreateSubKey("Source");
             source.SetValue("Value", "v");
             source.CreateSubKey("Deep").SetValue("Count", 3, RegistryValueKind.DWord);
+            source.OpenSubKey("Deep", true).SetValue("Home", "%HOME%\\x", RegistryValueKind.ExpandString);
 
             Assert.True(RegistryUtilities.CopyKey(parent, "Source", "Copy"));
             Assert.Equal("v", parent.OpenSubKey("Copy").GetValue("Value"));
             Assert.Equal(3, parent.OpenSubKey("Copy\\Deep").GetValue("Count"));
+            Assert.Equal("%HOME%\\x", parent.OpenSubKey("Copy\\Deep").GetValue("Home", null, RegistryValueOptions.DoNotExpandEnvironmentNames));
             Assert.True(RegistryUtilities.RenameSubKey(parent, "Source", "Renamed"));
             Assert.Null(parent.OpenSubKey("Source"));
             Assert.Equal(RegistryValueKind.DWord, parent.OpenSubKey("Renamed\\Deep").GetValueKind("Count"));
