@@ -72,7 +72,7 @@ namespace SusiTests
             HotKey.Buffer.Clear();
             HotKey.Add = HotKey.Edit = HotKey.Abouts = false;
             Susi.Collections.Config.Settings.HotkeyManager.maskGPIOHK = 0;
-            SusiHotKeys.showevokeys = null;
+            SusiHotKeys.showhotkeys = null;
             SusiHotKeys.addedit = null;
             SusiHotKeys.about = null;
             ManualResetEvent loaded = new ManualResetEvent(false);
@@ -162,7 +162,7 @@ namespace SusiTests
 
         public ShowHotkeys Main
         {
-            get { return SusiHotKeys.showevokeys; }
+            get { return SusiHotKeys.showhotkeys; }
         }
 
         public bool Ended(int milliseconds)

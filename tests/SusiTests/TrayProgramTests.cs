@@ -151,7 +151,7 @@ namespace SusiTests
                 Form box = tray.WaitForForm("MessageBox");
                 Assert.Equal("Import Error", tray.Do(() => box.Text));
                 tray.Do(() => box.Close());
-                Assert.True(tray.WaitFor(() => SusiHotKeys.showevokeys.Enabled));
+                Assert.True(tray.WaitFor(() => SusiHotKeys.showhotkeys.Enabled));
                 Assert.Empty(Rows(tray));
                 Assert.Empty(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HotkeyManager.PathKeyConfig).GetSubKeyNames());
             }

@@ -43,8 +43,8 @@ namespace SusiHotKey
             // that the About menu disabled.
             HotKey.Abouts = false;
             SusiHotKeys.about = null;
-            if (SusiHotKeys.showevokeys != null)
-                SusiHotKeys.showevokeys.ShowHideBtns(1);
+            if (SusiHotKeys.showhotkeys != null)
+                SusiHotKeys.showhotkeys.ShowHideBtns(1);
         }
 
         protected override void Dispose(bool disposing)

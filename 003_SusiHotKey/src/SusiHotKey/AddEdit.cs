@@ -182,12 +182,12 @@ namespace SusiHotKey
 
             // The duplicate checks run after the basic checks and only turn labels red, so an
             // earlier red mark is never cleared here.
-            if (!SusiHotKeys.showevokeys.CheckName(this.TextBox1.Text, HotKey.Add))
+            if (!SusiHotKeys.showhotkeys.CheckName(this.TextBox1.Text, HotKey.Add))
             {
                 this.NameLabel.ForeColor = Color.Red;
                 hasError = true;
             }
-            if (!SusiHotKeys.showevokeys.CheckKey(this.TextBox2.Text, HotKey.Add))
+            if (!SusiHotKeys.showhotkeys.CheckKey(this.TextBox2.Text, HotKey.Add))
             {
                 this.KeyLabel.ForeColor = Color.Red;
                 hasError = true;
@@ -197,27 +197,27 @@ namespace SusiHotKey
                 // The number goes to the Hotkey object and the text goes to the list and buffer.
                 // Normal is 4, Maximized 2, Minimized 3, Hidden 1, and 4 is used if nothing is
                 // checked.
-                int Attribute = 4;
-                string Attribute2 = "";
+                int styleNum = 4;
+                string styleName = "";
                 if (this.NormalRadioButton.Checked)
                 {
-                    Attribute = 4;
-                    Attribute2 = "Normal";
+                    styleNum = 4;
+                    styleName = "Normal";
                 }
                 else if (this.MaximizedRadioButton.Checked)
                 {
-                    Attribute = 2;
-                    Attribute2 = "Maximized";
+                    styleNum = 2;
+                    styleName = "Maximized";
                 }
                 else if (this.MinimizedRadioButton.Checked)
                 {
-                    Attribute = 3;
-                    Attribute2 = "Minimized";
+                    styleNum = 3;
+                    styleName = "Minimized";
                 }
                 else if (this.HiddenRadioButton.Checked)
                 {
-                    Attribute = 1;
-                    Attribute2 = "Hidden";
+                    styleNum = 1;
+                    styleName = "Hidden";
                 }
                 string name = this.TextBox1.Text;
                 string filename = this.TextBox3.Text;
@@ -245,20 +245,20 @@ namespace SusiHotKey
                 {
                     // After the add, Count-1 is the new entry's position, and the list row and
                     // buffer entry record that same index.
-                    Susi.Utility.Lib.HotKey.HotKeys.Add(new Susi.Collections.Config.Settings.HotkeyManager.Hotkey(Susi.Utility.Lib.HotKey.hwnd, name, modifierNumber, key, filename, parameters, Attribute, keyType, true));
-                    SusiHotKeys.showevokeys.AddItem(name, keyText, filename, parameters, Attribute2, true, Convert.ToString(keyType), Convert.ToString(Susi.Utility.Lib.HotKey.HotKeys.Count-1));
-                    Susi.Utility.Lib.HotKey.Buffer.Add(name + "<*_*>" + keyText + "<*_*>" + filename + "<*_*>" + parameters + "<*_*>" + Attribute2 + "<*_*>true<*_*>" + Convert.ToString(keyType) + "<*_*>" + Convert.ToString(Susi.Utility.Lib.HotKey.HotKeys.Count - 1));
-                    SusiHotKeys.showevokeys.LabelTotalKeys.Text = Convert.ToString(SusiHotKeys.showevokeys.List.Items.Count);
+                    Susi.Utility.Lib.HotKey.HotKeys.Add(new Susi.Collections.Config.Settings.HotkeyManager.Hotkey(Susi.Utility.Lib.HotKey.hwnd, name, modifierNumber, key, filename, parameters, styleNum, keyType, true));
+                    SusiHotKeys.showhotkeys.AddItem(name, keyText, filename, parameters, styleName, true, Convert.ToString(keyType), Convert.ToString(Susi.Utility.Lib.HotKey.HotKeys.Count-1));
+                    Susi.Utility.Lib.HotKey.Buffer.Add(name + "<*_*>" + keyText + "<*_*>" + filename + "<*_*>" + parameters + "<*_*>" + styleName + "<*_*>true<*_*>" + Convert.ToString(keyType) + "<*_*>" + Convert.ToString(Susi.Utility.Lib.HotKey.HotKeys.Count - 1));
+                    SusiHotKeys.showhotkeys.LabelTotalKeys.Text = Convert.ToString(SusiHotKeys.showhotkeys.List.Items.Count);
                 }
                 else
                 {
                     // The old hotkey is deleted before its slot is replaced. The buffer is written
                     // at the selected list row, so a row must still be selected.
                     Susi.Utility.Lib.HotKey.HotKeys[this.KeyIndex].Delete();
-                    Susi.Utility.Lib.HotKey.HotKeys[this.KeyIndex] = new Susi.Collections.Config.Settings.HotkeyManager.Hotkey(Susi.Utility.Lib.HotKey.hwnd, name, modifierNumber, key, filename, parameters, Attribute, keyType, true);
+                    Susi.Utility.Lib.HotKey.HotKeys[this.KeyIndex] = new Susi.Collections.Config.Settings.HotkeyManager.Hotkey(Susi.Utility.Lib.HotKey.hwnd, name, modifierNumber, key, filename, parameters, styleNum, keyType, true);
 
-                    SusiHotKeys.showevokeys.ShowItem(SusiHotKeys.showevokeys.List.SelectedItems[0].Index, true, name, keyText, filename, parameters, Attribute2);
-                    Susi.Utility.Lib.HotKey.Buffer[SusiHotKeys.showevokeys.List.SelectedItems[0].Index] = name + "<*_*>" + keyText + "<*_*>" + filename + "<*_*>" + parameters + "<*_*>" + Attribute2 + "<*_*>true<*_*>" + Convert.ToString(keyType) + "<*_*>" + KeyIndex;
+                    SusiHotKeys.showhotkeys.ShowItem(SusiHotKeys.showhotkeys.List.SelectedItems[0].Index, true, name, keyText, filename, parameters, styleName);
+                    Susi.Utility.Lib.HotKey.Buffer[SusiHotKeys.showhotkeys.List.SelectedItems[0].Index] = name + "<*_*>" + keyText + "<*_*>" + filename + "<*_*>" + parameters + "<*_*>" + styleName + "<*_*>true<*_*>" + Convert.ToString(keyType) + "<*_*>" + KeyIndex;
                 }
                 if (HotKey.gpioHK != null)
                     HotKey.gpioHK.Check();
@@ -303,8 +303,8 @@ namespace SusiHotKey
             // next dialog opens cleanly.
             if (HotKey.gpioHK != null)
                 HotKey.gpioHK.Check();
-            if (SusiHotKeys.showevokeys != null)
-                SusiHotKeys.showevokeys.ShowHideBtns(1);
+            if (SusiHotKeys.showhotkeys != null)
+                SusiHotKeys.showhotkeys.ShowHideBtns(1);
             SusiHotKeys.addedit = null;
             HotKey.Add = false;
             HotKey.Edit = false;
@@ -323,9 +323,10 @@ namespace SusiHotKey
                     this.TextBox2.Text = this.TextBox2.Text + "Alt + ";
                 if (e.Shift)
                     this.TextBox2.Text = this.TextBox2.Text + "Shift + ";
-                // The skipped values are Keys codes for the modifier keys, Tab, Enter, Escape,
-                // Delete and the Windows keys, so these keys add no key name.
-                if (e.KeyValue != 9 && e.KeyValue != 13 && e.KeyValue != 16 && e.KeyValue != 17 && e.KeyValue != 18 && e.KeyValue != 27 && (e.KeyValue != 46 && e.KeyValue != 91) && ((e.KeyValue != 92 && e.KeyValue != 160 && e.KeyValue != 161) && e.KeyValue != 162 && (e.KeyValue != 163 && e.KeyValue != 131072 && (e.KeyValue != 262144 && e.KeyValue != 65536))))
+                // The modifier keys, Tab, Enter, Escape, Delete and the Windows keys add no key
+                // name.
+                if (e.KeyCode != Keys.Tab && e.KeyCode != Keys.Return && e.KeyCode != Keys.ShiftKey && e.KeyCode != Keys.ControlKey && e.KeyCode != Keys.Menu && e.KeyCode != Keys.Escape && e.KeyCode != Keys.Delete && e.KeyCode != Keys.LWin
+                    && e.KeyCode != Keys.RWin && e.KeyCode != Keys.LShiftKey && e.KeyCode != Keys.RShiftKey && e.KeyCode != Keys.LControlKey && e.KeyCode != Keys.RControlKey && e.KeyCode != Keys.Control && e.KeyCode != Keys.Alt && e.KeyCode != Keys.Shift)
                     this.TextBox2.Text = this.TextBox2.Text + e.KeyCode.ToString().ToUpper();
             }
         }

@@ -42,11 +42,11 @@ namespace SusiHotKey
             {
                 // Messages have the form "group@command"; an "SS" message must carry a command
                 // after the '@'.
-                string[] F = e.Packet.Message.Split(new string[] { "@" }, StringSplitOptions.None);
-                switch (F[0])
+                string[] fields = e.Packet.Message.Split(new string[] { "@" }, StringSplitOptions.None);
+                switch (fields[0])
                 {
                     case "SS":
-                        switch (F.Length > 1 ? F[1] : "")
+                        switch (fields.Length > 1 ? fields[1] : "")
                         {
                             case "Gotu":
                                 SusiHotKeys.itself.Tray.Visible = true;
@@ -61,7 +61,7 @@ namespace SusiHotKey
                         break;
                     default:
                         break;
-                } // switch F[0]
+                } // switch fields[0]
             } // if Channel
         } // listener_CommandReceived()
 	} // IPCMessage

@@ -186,9 +186,7 @@ namespace SusiHotKey
             this.MenuStrip2.AutoSize = false;
             this.MenuStrip2.BackColor = Color.Transparent;
             this.MenuStrip2.Dock = DockStyle.None;
-            ToolStripItemCollection items = this.MenuStrip2.Items;
-            ToolStripItem[] toolStripItems = new ToolStripItem[] { this.AddMenu, this.CustomMenu, this.EditMenu, this.DeleteMenu, this.SettingsMenu, this.AboutMenu };
-            items.AddRange(toolStripItems);
+            this.MenuStrip2.Items.AddRange(new ToolStripItem[] { this.AddMenu, this.CustomMenu, this.EditMenu, this.DeleteMenu, this.SettingsMenu, this.AboutMenu });
             this.MenuStrip2.Location = new Point(1, 0x34);
             this.MenuStrip2.Name = "MenuStrip2";
             this.MenuStrip2.Size = new Size(0x31b, 0x16);
@@ -199,16 +197,12 @@ namespace SusiHotKey
             this.AddMenu.Size = new Size(0x25, 0x12);
             this.AddMenu.Text = "Add";
             this.AddMenu.Click += new EventHandler(this.AddMenu_Click);
-            ToolStripItemCollection dropDownItems = this.CustomMenu.DropDownItems;
-            ToolStripItem[] itemArray2 = new ToolStripItem[] { this.commonToolStripMenuItem, this.systemToolStripMenuItem };
-            dropDownItems.AddRange(itemArray2);
+            this.CustomMenu.DropDownItems.AddRange(new ToolStripItem[] { this.commonToolStripMenuItem, this.systemToolStripMenuItem });
             this.CustomMenu.ForeColor = Color.Black;
             this.CustomMenu.Name = "CustomMenu";
             this.CustomMenu.Size = new Size(0x4f, 0x12);
             this.CustomMenu.Text = "Custom Keys";
-            ToolStripItemCollection collection2 = this.commonToolStripMenuItem.DropDownItems;
-            ToolStripItem[] itemArray3 = new ToolStripItem[] { this.myComputerToolStripMenuItem, this.myDocumentsToolStripMenuItem, this.controlPanelToolStripMenuItem, this.commandPromptToolStripMenuItem };
-            collection2.AddRange(itemArray3);
+            this.commonToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.myComputerToolStripMenuItem, this.myDocumentsToolStripMenuItem, this.controlPanelToolStripMenuItem, this.commandPromptToolStripMenuItem });
             this.commonToolStripMenuItem.Name = "commonToolStripMenuItem";
             this.commonToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.commonToolStripMenuItem.Text = "Common";
@@ -236,15 +230,11 @@ namespace SusiHotKey
             this.commandPromptToolStripMenuItem.Text = "Command Prompt";
             this.commandPromptToolStripMenuItem.Visible = false;
             this.commandPromptToolStripMenuItem.Click += new EventHandler(this.commandPromptToolStripMenuItem_Click);
-            ToolStripItemCollection collection3 = this.systemToolStripMenuItem.DropDownItems;
-            ToolStripItem[] itemArray4 = new ToolStripItem[] { this.bootEventsStripMenuItem, this.vGAControlToolStripMenuItem, this.cPUClockingToolStripMenuItem };
-            collection3.AddRange(itemArray4);
+            this.systemToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.bootEventsStripMenuItem, this.vGAControlToolStripMenuItem, this.cPUClockingToolStripMenuItem });
             this.systemToolStripMenuItem.Name = "systemToolStripMenuItem";
             this.systemToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.systemToolStripMenuItem.Text = "System";
-            ToolStripItemCollection collection4 = this.bootEventsStripMenuItem.DropDownItems;
-            ToolStripItem[] itemArray5 = new ToolStripItem[] { this.lockupToolStripMenuItem, this.logoffToolStripMenuItem, this.restartToolStripMenuItem, this.standbyToolStripMenuItem, this.hibernationToolStripMenuItem, this.shutdownToolStripMenuItem, this.ForcibleShutdownToolStripMenuItem };
-            collection4.AddRange(itemArray5);
+            this.bootEventsStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.lockupToolStripMenuItem, this.logoffToolStripMenuItem, this.restartToolStripMenuItem, this.standbyToolStripMenuItem, this.hibernationToolStripMenuItem, this.shutdownToolStripMenuItem, this.ForcibleShutdownToolStripMenuItem });
             this.bootEventsStripMenuItem.Enabled = false;
             this.bootEventsStripMenuItem.Name = "bootEventsStripMenuItem";
             this.bootEventsStripMenuItem.Size = new Size(0x98, 0x16);
@@ -287,9 +277,7 @@ namespace SusiHotKey
             this.ForcibleShutdownToolStripMenuItem.Text = "Forcible Shutdown";
             this.ForcibleShutdownToolStripMenuItem.Click += new EventHandler(this.ForcibleShutdownToolStripMenuItem_Click);
 
-            ToolStripItemCollection collection5 = this.vGAControlToolStripMenuItem.DropDownItems;
-            ToolStripItem[] toolStripItems2 = new ToolStripItem[] { this.vGAOnToolStripMenuItem, this.vGAOFFToolStripMenuItem, this.brightnessUpToolStripMenuItem, this.brightnessDownToolStripMenuItem, this.brightness60ToolStripMenuItem, this.setBrightnessToolStripMenuItem };
-            collection5.AddRange(toolStripItems2);
+            this.vGAControlToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.vGAOnToolStripMenuItem, this.vGAOFFToolStripMenuItem, this.brightnessUpToolStripMenuItem, this.brightnessDownToolStripMenuItem, this.brightness60ToolStripMenuItem, this.setBrightnessToolStripMenuItem });
             this.vGAControlToolStripMenuItem.Name = "vGAControlToolStripMenuItem";
             this.vGAControlToolStripMenuItem.Size = new Size(0x98, 0x16);
             this.vGAControlToolStripMenuItem.Text = "VGA Control";
@@ -324,9 +312,7 @@ namespace SusiHotKey
             this.setBrightnessToolStripMenuItem.Text = "Set Brightness";
             this.setBrightnessToolStripMenuItem.Click += new EventHandler(this.setBrightnessToolStripMenuItem_Click);
 
-            ToolStripItemCollection collection6 = this.cPUClockingToolStripMenuItem.DropDownItems;
-            ToolStripItem[] toolStripItems3 = new ToolStripItem[] { this.throttlingUpToolStripMenuItem, this.throttlingDownToolStripMenuItem };
-            collection6.AddRange(toolStripItems3);
+            this.cPUClockingToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.throttlingUpToolStripMenuItem, this.throttlingDownToolStripMenuItem });
             this.cPUClockingToolStripMenuItem.Enabled = false;
             this.cPUClockingToolStripMenuItem.Name = "cPUClockingToolStripMenuItem";
             this.cPUClockingToolStripMenuItem.Size = new Size(0x98, 0x16);
@@ -348,9 +334,7 @@ namespace SusiHotKey
             this.EditMenu.Size = new Size(0x24, 0x12);
             this.EditMenu.Text = "Edit";
             this.EditMenu.Click += new EventHandler(this.EditMenu_Click);
-            ToolStripItemCollection collection7 = this.DeleteMenu.DropDownItems;
-            ToolStripItem[] itemArray8 = new ToolStripItem[] { this.selectedItemKeyToolStripMenuItem, this.allItemsToolStripMenuItem };
-            collection7.AddRange(itemArray8);
+            this.DeleteMenu.DropDownItems.AddRange(new ToolStripItem[] { this.selectedItemKeyToolStripMenuItem, this.allItemsToolStripMenuItem });
             this.DeleteMenu.ForeColor = Color.Black;
             this.DeleteMenu.Name = "DeleteMenu";
             this.DeleteMenu.Size = new Size(0x2e, 0x12);
@@ -364,9 +348,7 @@ namespace SusiHotKey
             this.allItemsToolStripMenuItem.Size = new Size(0x84, 0x16);
             this.allItemsToolStripMenuItem.Text = "All Items";
             this.allItemsToolStripMenuItem.Click += new EventHandler(this.allItemsToolStripMenuItem_Click);
-            ToolStripItemCollection collection8 = this.SettingsMenu.DropDownItems;
-            ToolStripItem[] itemArray9 = new ToolStripItem[] { this.importToolStripMenuItem, this.exportToolStripMenuItem, this.colAlignToolStripMenuItem, this.autoLaunchToolStripMenuItem };
-            collection8.AddRange(itemArray9);
+            this.SettingsMenu.DropDownItems.AddRange(new ToolStripItem[] { this.importToolStripMenuItem, this.exportToolStripMenuItem, this.colAlignToolStripMenuItem, this.autoLaunchToolStripMenuItem });
             this.SettingsMenu.ForeColor = Color.Black;
             this.SettingsMenu.Name = "SettingsMenu";
             this.SettingsMenu.Size = new Size(0x35, 0x12);
@@ -379,9 +361,7 @@ namespace SusiHotKey
             this.exportToolStripMenuItem.Size = new Size(160, 0x16);
             this.exportToolStripMenuItem.Text = "Export";
             this.exportToolStripMenuItem.Click += new EventHandler(this.exportToolStripMenuItem_Click);
-            ToolStripItemCollection collection9 = this.colAlignToolStripMenuItem.DropDownItems;
-            ToolStripItem[] itemArray10 = new ToolStripItem[] { this.Alignment1, this.Alignment2 };
-            collection9.AddRange(itemArray10);
+            this.colAlignToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.Alignment1, this.Alignment2 });
             this.colAlignToolStripMenuItem.Name = "colAlignToolStripMenuItem";
             this.colAlignToolStripMenuItem.Size = new Size(160, 0x16);
             this.colAlignToolStripMenuItem.Text = "Column Alignment";
@@ -410,9 +390,7 @@ namespace SusiHotKey
             this.ToolStrip1.BackColor = Color.Transparent;
             this.ToolStrip1.Dock = DockStyle.None;
             this.ToolStrip1.GripStyle = ToolStripGripStyle.Hidden;
-            ToolStripItemCollection collection10 = this.ToolStrip1.Items;
-            ToolStripItem[] itemArray11 = new ToolStripItem[] { this.toolStripLabel1, this.LabelTotalKeys };
-            collection10.AddRange(itemArray11);
+            this.ToolStrip1.Items.AddRange(new ToolStripItem[] { this.toolStripLabel1, this.LabelTotalKeys });
             this.ToolStrip1.Location = new Point(6, 0x1b8);
             this.ToolStrip1.Name = "ToolStrip1";
             this.ToolStrip1.Size = new Size(0x324, 0x16);
@@ -432,9 +410,7 @@ namespace SusiHotKey
             this.List.AutoArrange = false;
             this.List.BackColor = SystemColors.Menu;
             this.List.CheckBoxes = true;
-            ListView.ColumnHeaderCollection columns = this.List.Columns;
-            ColumnHeader[] headerArray = new ColumnHeader[] { this.ColumnHeader1, this.ColumnHeader2, this.ColumnHeader3, this.ColumnHeader4, this.ColumnHeader5 };
-            columns.AddRange(headerArray);
+            this.List.Columns.AddRange(new ColumnHeader[] { this.ColumnHeader1, this.ColumnHeader2, this.ColumnHeader3, this.ColumnHeader4, this.ColumnHeader5 });
             this.List.Cursor = Cursors.Default;
             this.List.FullRowSelect = true;
             this.List.GridLines = true;
@@ -490,16 +466,14 @@ namespace SusiHotKey
             // The setting holds five comma-separated widths, such as "150,200,240,120,83",
             // matching the designer defaults. Any other count keeps the designer widths and logs
             // the problem. A part that is not a number makes Convert.ToInt32 throw.
-            string listViewColumnLength = Susi.Collections.Config.Settings.HotkeyManager.ListViewColumnLength;
-            char[] separator = new char[] { ',' };
-            string[] strArray = listViewColumnLength.Split(separator);
-            if (strArray.Length == 5)
+            string[] widths = Susi.Collections.Config.Settings.HotkeyManager.ListViewColumnLength.Split(',');
+            if (widths.Length == 5)
             {
-                this.ColumnHeader1.Width = Convert.ToInt32(strArray[0]);
-                this.ColumnHeader2.Width = Convert.ToInt32(strArray[1]);
-                this.ColumnHeader3.Width = Convert.ToInt32(strArray[2]);
-                this.ColumnHeader4.Width = Convert.ToInt32(strArray[3]);
-                this.ColumnHeader5.Width = Convert.ToInt32(strArray[4]);
+                this.ColumnHeader1.Width = Convert.ToInt32(widths[0]);
+                this.ColumnHeader2.Width = Convert.ToInt32(widths[1]);
+                this.ColumnHeader3.Width = Convert.ToInt32(widths[2]);
+                this.ColumnHeader4.Width = Convert.ToInt32(widths[3]);
+                this.ColumnHeader5.Width = Convert.ToInt32(widths[4]);
             }
             else
             {
@@ -595,7 +569,7 @@ namespace SusiHotKey
         /// </summary>
         private void ShowHotkeys_FormClosed(object sender, FormClosedEventArgs e)
         {
-            SusiHotKeys.showevokeys = null;
+            SusiHotKeys.showhotkeys = null;
         }
 
         /// <summary>
@@ -713,13 +687,12 @@ namespace SusiHotKey
             this.List.Items.Clear();
             for (int i = 0; i < HotKey.Buffer.Count; i++)
             {
-                string str = HotKey.Buffer[i];
-                string[] strArray = str.Split(new string[] { "<*_*>" }, StringSplitOptions.None);
+                string[] fields = HotKey.Buffer[i].Split(new string[] { "<*_*>" }, StringSplitOptions.None);
                 // A record is eight fields split on "<*_*>": name, key, path, argument, style,
                 // enabled, key type, key index. Records with any other count are not shown.
-                if (strArray.Length == 8)
+                if (fields.Length == 8)
                 {
-                    this.AddItem(strArray[0], strArray[1], strArray[2], strArray[3], strArray[4], Convert.ToBoolean(strArray[5]), strArray[6], strArray[7]);
+                    this.AddItem(fields[0], fields[1], fields[2], fields[3], fields[4], Convert.ToBoolean(fields[5]), fields[6], fields[7]);
                 }
             }
             this.LabelTotalKeys.Text = Convert.ToString(this.List.Items.Count);
@@ -738,8 +711,7 @@ namespace SusiHotKey
             this.ShowHideBtns(0);
             // Memory receives the selected row as seven fields joined by "<*_*>": name, key, path,
             // argument, style, key type, key index. The enabled flag is not included.
-            string[] textArray1 = new string[] { this.List.Items[this.List.SelectedItems[0].Index].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[1].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[2].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[3].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[4].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[5].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[6].Text };
-            Memory = string.Concat(textArray1);
+            Memory = string.Concat(new string[] { this.List.Items[this.List.SelectedItems[0].Index].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[1].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[2].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[3].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[4].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[5].Text, "<*_*>", this.List.Items[this.List.SelectedItems[0].Index].SubItems[6].Text });
             this.ShowAddEdit(false);
         }
 
@@ -767,11 +739,10 @@ namespace SusiHotKey
         {
             if (this.List.SelectedItems.Count > 0)
             {
-                ListView list = this.List;
                 // The checkbox is toggled before the edit click. Once EditMenu_Click sets
                 // HotKey.Edit, List_ItemCheck stops writing to Buffer, so the two steps cannot
                 // swap places.
-                list.Items[list.SelectedItems[0].Index].Checked = !list.Items[list.SelectedItems[0].Index].Checked;
+                this.List.Items[this.List.SelectedItems[0].Index].Checked = !this.List.Items[this.List.SelectedItems[0].Index].Checked;
                 this.EditMenu.PerformClick();
             }
         }
@@ -809,26 +780,25 @@ namespace SusiHotKey
                 // expected to write the record itself.
                 if (!HotKey.Add && !HotKey.Edit)
                 {
-                    string str = HotKey.Buffer[e.Index];
-                    string[] strArray = str.Split(new string[] { "<*_*>" }, StringSplitOptions.None);
-                    if (strArray.Length >= 2)
+                    string[] fields = HotKey.Buffer[e.Index].Split(new string[] { "<*_*>" }, StringSplitOptions.None);
+                    if (fields.Length >= 2)
                     {
                         // Field 5 holds the enabled flag as "True" or "False". The stored flag is
                         // inverted, and the inverted value is what EnableHotKey receives for the
                         // key at field 7.
-                        bool flag2 = !Convert.ToBoolean(strArray[5]);
-                        strArray[5] = Convert.ToString(flag2);
+                        bool enabled = !Convert.ToBoolean(fields[5]);
+                        fields[5] = Convert.ToString(enabled);
                         if (e.NewValue == CheckState.Checked)
                         {
-                            HotKey.EnableHotKey(Convert.ToInt32(strArray[7]), flag2);
+                            HotKey.EnableHotKey(Convert.ToInt32(fields[7]), enabled);
                         }
                         else
                         {
-                            HotKey.EnableHotKey(Convert.ToInt32(strArray[7]), flag2);
+                            HotKey.EnableHotKey(Convert.ToInt32(fields[7]), enabled);
                         }
                         // The record is rebuilt in the same eight-field order LoadItem parses, so
                         // a later reload sees the toggled flag.
-                        HotKey.Buffer[e.Index] = strArray[0] + "<*_*>" + strArray[1] + "<*_*>" + strArray[2] + "<*_*>" + strArray[3] + "<*_*>" + strArray[4] + "<*_*>" + strArray[5] + "<*_*>" + strArray[6] + "<*_*>" + strArray[7];
+                        HotKey.Buffer[e.Index] = fields[0] + "<*_*>" + fields[1] + "<*_*>" + fields[2] + "<*_*>" + fields[3] + "<*_*>" + fields[4] + "<*_*>" + fields[5] + "<*_*>" + fields[6] + "<*_*>" + fields[7];
                     }
                 }
                 if (HotKey.gpioHK != null)
@@ -889,17 +859,16 @@ namespace SusiHotKey
 
         private static bool CheckIfAutoRun()
         {
-            RegistryKey key;
-            bool flag = true;
-            key = Registry.CurrentUser.OpenSubKey(PathKeyAutorun, true);
+            bool autorun = true;
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(PathKeyAutorun, true);
             // A missing value converts to "", so both a missing and an empty entry count as not
             // auto-running.
             if (Convert.ToString(key.GetValue(KeyHotkeyManager)) == "")
             {
-                flag = false;
+                autorun = false;
             }
             key.Close();
-            return flag;
+            return autorun;
         }
 
         private static void SetAutoRun(bool autorun, string UtilName, string ExePath)

@@ -33,7 +33,7 @@ namespace SusiHotKey
 
         public static SusiHotKeys itself = null;
         public static AddEdit addedit = null;
-        public static ShowHotkeys showevokeys = null;
+        public static ShowHotkeys showhotkeys = null;
         public static About about = null;
 		private System.ComponentModel.IContainer components;
 		internal System.Windows.Forms.ToolStripMenuItem ShowMenu;
@@ -193,12 +193,12 @@ namespace SusiHotKey
         private void ShowMenu_Click(object sender, EventArgs e)
 		{
             // One ShowHotkeys window is reused; TopMost brings it to the front on later clicks.
-            if (showevokeys == null)
+            if (showhotkeys == null)
             {
-                SusiHotKeys.showevokeys = new ShowHotkeys();
-                showevokeys.Show();
+                SusiHotKeys.showhotkeys = new ShowHotkeys();
+                showhotkeys.Show();
             }
-            showevokeys.TopMost = true;
+            showhotkeys.TopMost = true;
 		}
 
         private void AboutMenu_Click(object sender, EventArgs e)
@@ -220,7 +220,7 @@ namespace SusiHotKey
             Application.Exit();			
 		}
 
-        private void SusiHotKeys_FormClosed(object sender, FormClosingEventArgs e)
+        private void SusiHotKeys_FormClosing(object sender, FormClosingEventArgs e)
         {
             UnInitialize();
         }
@@ -326,7 +326,7 @@ namespace SusiHotKey
             this.ShowInTaskbar = false;
             this.Text = "SusiHotKey Tray";
             this.Load += new System.EventHandler(this.SusiHotKeys_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SusiHotKeys_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SusiHotKeys_FormClosing);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SusiHotKeys_KeyDown);
             this.TrayMenu.ResumeLayout(false);
             this.ResumeLayout(false);
