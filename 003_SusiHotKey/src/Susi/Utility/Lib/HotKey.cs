@@ -64,7 +64,7 @@ namespace Susi.Utility.Lib
         static public void Initialize(IntPtr handle, Boolean ReInit)
         {
             hwnd = handle;
-            Boolean f = false;
+            Boolean listed = false;
             // Opened writable because invalid entries are deleted below; this needs write access
             // to HKLM.
             Reg = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Advantech\\Utility\\HotkeyManager\\Config", true);
@@ -85,7 +85,7 @@ namespace Susi.Utility.Lib
                             // name it came from.
                             if (aHK.ToUpper() == aBuf.Split(new string[] { "<*_*>" }, StringSplitOptions.None)[0].ToUpper())
                             {
-                                f = true;
+                                listed = true;
                                 break;
                             }
                         }                        
@@ -93,14 +93,14 @@ namespace Susi.Utility.Lib
                     // Created for every subkey, including ones skipped below; afterwards Hk holds
                     // the last one read.
                     Hk = new HotkeyManager.Hotkey(hwnd, aHK);                    
-                    if (!f)
+                    if (!listed)
                     {
                         HotKeys.Add(Hk);
                         // The appended index is the new entry's position in HotKeys.
                         Buffer.Add(Hk.Detail + Convert.ToString(HotKeys.Count - 1));
                     }
                     else
-                        f = false;                   
+                        listed = false;                   
                 }
             }
 
@@ -160,9 +160,7 @@ namespace Susi.Utility.Lib
                     } // if
                     else // app run
                     {
-                        CenterWindow window_move = new CenterWindow();
-                        window_move.Move(process_list);
-                        window_move = null;
+                        new CenterWindow().Move(process_list);
                     } // else
                 } // else count > 0
             }
@@ -648,17 +646,17 @@ namespace Susi.Utility.Lib
                     {
                         if (gpioHK.Pin[i].Status == 1 && gpioHK.Pin[i].Status != GPIOHKStatus[i])
                         { 
-                            Boolean btr = false;
+                            Boolean ran = false;
                             // Only the first hotkey bound to "GPIO n" is considered; if it is
                             // disabled nothing runs.
                             foreach (HotkeyManager.Hotkey hk in HotKeys.ToArray())
                             {
-                                if (hk.HKType == 1 && hk.ModifierName == "GPIO " + i.ToString())
+                                if (hk.HKType == HotkeyManager.TYPE_HK.GPIO && hk.ModifierName == "GPIO " + i.ToString())
                                 {
                                     if (hk.Enabled)
                                     {
                                         HotKey.Run(hk.Path, hk.Arg, hk.Style);
-                                        btr = true;
+                                        ran = true;
                                     }
                                     break;
                                 } // if HKType == GPIO
@@ -670,7 +668,7 @@ namespace Susi.Utility.Lib
                             {
                                 AddEdit dialog = SusiHotKeys.addedit;
                                 string pin = "GPIO " + i.ToString();
-                                if (!btr && dialog != null)
+                                if (!ran && dialog != null)
                                     dialog.BeginInvoke((MethodInvoker)delegate
                                     {
                                         if (dialog.comboBoxKeyType.SelectedIndex == 1)
@@ -875,8 +873,7 @@ namespace Susi.Utility.Lib
             {
                 if (SusiDllInit() == 0)
                     throw new Exception("SusiDllInit failed!");
-                UInt32 HWGPIO = 0;
-                HWGPIO = 0x1B400000;
+                UInt32 HWGPIO = 0x1B400000;
                 // The same value goes to the invert, filter and event-count enable registers.
                 if (!SusiCoreWriteULongIO(CS5536_GPIO_BASE + CS5536_LOW_BANK_INPUT_INVERT_ENABLE_OFFSET, HWGPIO))
                     MessageBox.Show("Trek743 HotkeyInitialize fail!!");
@@ -887,7 +884,6 @@ namespace Susi.Utility.Lib
                 if (!SusiCoreWriteULongIO(CS5536_GPIO_BASE + CS5536_LOW_BANK_INPUT_EVENT_COUNT_ENABLE_OFFSET, HWGPIO))
                     MessageBox.Show("Trek743 HotkeyInitialize fail!!");
 
-                HWGPIO = 0;
                 // The input-enable register gets the value shifted right by 16.
                 HWGPIO = 0x1B400000 >> 16;
                 SusiCoreWriteULongIO(CS5536_GPIO_BASE + CS5536_LOW_BANK_INPUT_ENABLE_OFFSET, HWGPIO);
