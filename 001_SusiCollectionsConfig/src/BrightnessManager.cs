@@ -104,7 +104,7 @@ namespace Susi.Collections.Config
             }
             public static void Import(string FileName)
             {
-                RegistryUtilities.ImportREG((FileName), szCFGFILE_HEADER, RegHKLM.SOFTWARE.Advantech.Utility.BrightnessManager.Version);
+                RegistryUtilities.ImportREG(FileName, szCFGFILE_HEADER, RegHKLM.SOFTWARE.Advantech.Utility.BrightnessManager.Version);
             }
 
 

@@ -203,7 +203,7 @@ namespace Susi.Collections.Config
             }
             public static void Import(string FileName)
             {
-                RegistryUtilities.ImportREG((FileName), szCFGFILE_HEADER, RegHKLM.SOFTWARE.Advantech.Utility.HotkeyManager.Version);
+                RegistryUtilities.ImportREG(FileName, szCFGFILE_HEADER, RegHKLM.SOFTWARE.Advantech.Utility.HotkeyManager.Version);
             }
 
             public static Keys Key(int Keyx)
@@ -347,7 +347,7 @@ namespace Susi.Collections.Config
                                 + "<*_*>" + TheArg
                                 + "<*_*>" + TheStyleName
                                 + "<*_*>" + Convert.ToString(TheEnabled)
-                                + "<*_*>" + Convert.ToString(Convert.ToInt32(TheHKType))
+                                + "<*_*>" + Convert.ToString(TheHKType)
                                 + "<*_*>";
                     ThePathKeyName = PathKeyConfig + "\\" + TheName;
 
@@ -482,7 +482,7 @@ namespace Susi.Collections.Config
                                     + "<*_*>" + TheArg
                                     + "<*_*>" + TheStyleName
                                     + "<*_*>" + Convert.ToString(TheEnabled)
-                                    + "<*_*>" + Convert.ToString(Convert.ToInt32(TheHKType))
+                                    + "<*_*>" + Convert.ToString(TheHKType)
                                     + "<*_*>";
 
                         ThePathKeyName = PathKeyConfig + "\\" + TheName;
@@ -521,7 +521,7 @@ namespace Susi.Collections.Config
                         reg.SetValue("ModifierName", TheModifierName);
                         reg.SetValue("StyleName", TheStyleName);
                         reg.SetValue("KeyName", Convert.ToString(TheKey));
-                        reg.SetValue("KeyType", Convert.ToInt32(TheHKType));
+                        reg.SetValue("KeyType", TheHKType);
                         reg.SetValue("Enabled", TheEnabled);
                         reg.Close();
 

@@ -383,7 +383,7 @@ namespace Susi.Collections.Config
                     // 0x7FFFFFFF become negative ints, which SetValue stores with the same bits,
                     // so "ffffffff" gives -1 and is stored as 0xFFFFFFFF.
                     uint tmpValValue = Convert.ToUInt32(NewLine.Substring(0, 8), 16);
-                    ValValue = (int)Convert.ToUInt32(tmpValValue);
+                    ValValue = (int)tmpValValue;
                     RegPath.SetValue(ValName, ValValue, RegistryValueKind.DWord);
                 }
                 catch
@@ -464,8 +464,7 @@ namespace Susi.Collections.Config
                 {
                     return null;
                 }
-                int Index = 0;
-                Index = 1;
+                int Index = 1;
                 // A missing closing quote runs past the end and throws. The catch turns that into
                 // null.
                 while (SZ[Index] != '\"')

@@ -14,16 +14,16 @@ namespace SusiConsoleMessenger
                 Dispatcher.Log("SHK", "Wrong number of args!");
                 return;
             }
-            else if (Convert.ToString(args[0]) == "-b")
+            else if (args[0] == "-b")
             {
                 // Only exact "-up" or "-dn" step the level.
-                if (Convert.ToString(args[1]) == "-up")
+                if (args[1] == "-up")
                 {
                     string[] cmd = { "VCB+" };
                     Dispatcher.Command("SB", "SHK", cmd);
                     return;
                 }
-                else if (Convert.ToString(args[1]) == "-dn")
+                else if (args[1] == "-dn")
                 {
                     string[] cmd = { "VCB-" };
                     Dispatcher.Command("SB", "SHK", cmd);
@@ -32,7 +32,7 @@ namespace SusiConsoleMessenger
                 else
                 {
                     // Every hyphen is stripped before sending, so "-50" goes out as "50".
-                    string[] cmd = { "VCB", Convert.ToString(args[1]).Replace("-","").Trim() };
+                    string[] cmd = { "VCB", args[1].Replace("-","").Trim() };
                     Dispatcher.Command("SB", "SHK", cmd);
                 }
             }
