@@ -525,19 +525,7 @@ namespace Susi.Collections.Config
                         String tmpString;
                         String NewString;
                         tmpString = "\"" + NewValueName + "\"=\"";
-                        String SaveValue = RegPath.GetValue(ValueName).ToString();
-                        NewString = "";
-                        for (int i = 0; i < SaveValue.Length; i++)
-                        {
-                            if (SaveValue[i] == '\\' || SaveValue[i] == '\"')
-                            {
-                                NewString += "\\" + SaveValue[i];
-                            }
-                            else
-                            {
-                                NewString += SaveValue[i];
-                            }
-                        }
+                        NewString = EscapeData(RegPath.GetValue(ValueName).ToString());
                         // An empty name is the key's default value and is written as @.
                         if (ValueName == "")
                         {
@@ -597,11 +585,11 @@ namespace Susi.Collections.Config
                             {
                                 // Each entry ends with "\",\r\n" and later ones are indented six
                                 // spaces. The trailing comma makes ImportREG join the next line.
-                                szMultiString = szMultiString + "\"" + MultiString[ii].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\r\n";
+                                szMultiString = szMultiString + "\"" + EscapeData(MultiString[ii]) + "\",\r\n";
                             }
                             else
                             {
-                                szMultiString = szMultiString + "      \"" + MultiString[ii].Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\r\n";
+                                szMultiString = szMultiString + "      \"" + EscapeData(MultiString[ii]) + "\",\r\n";
                             }
                         }
                         if (szMultiString != "")
@@ -630,7 +618,7 @@ namespace Susi.Collections.Config
                             tmpExpandString = "\"" + NewValueName + "\"=expand_sz:";
                         }
                         // Written as stored, with its variables unexpanded.
-                        String sExpandValue = RegPath.GetValue(ValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString().Replace("\\", "\\\\").Replace("\"", "\\\"");
+                        String sExpandValue = EscapeData(RegPath.GetValue(ValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames).ToString());
                         String wExpand = tmpExpandString + "\"" + sExpandValue + "\"";
                         sw.WriteLine(wExpand);
                         break;
@@ -670,6 +658,27 @@ namespace Susi.Collections.Config
                 {
                 }
             }
+        }
+
+        /// <summary>
+        /// Puts a '\' before every '\' and '"' of SaveValue, as FixString expects when it reads
+        /// the data back.
+        /// </summary>
+        private static String EscapeData(String SaveValue)
+        {
+            String NewString = "";
+            for (int i = 0; i < SaveValue.Length; i++)
+            {
+                if (SaveValue[i] == '\\' || SaveValue[i] == '\"')
+                {
+                    NewString += "\\" + SaveValue[i];
+                }
+                else
+                {
+                    NewString += SaveValue[i];
+                }
+            }
+            return NewString;
         }
 
         /// <summary>
